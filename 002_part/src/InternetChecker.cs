@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class InternetChecker {
+
+	public static bool InternetAllowed() {
+		return Application.internetReachability != NetworkReachability.NotReachable;
+	}
+}
