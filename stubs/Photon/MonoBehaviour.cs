@@ -1,0 +1,8 @@
+// Stand-in for Photon PUN classic: Photon.MonoBehaviour.
+namespace Photon
+{
+    public class MonoBehaviour : UnityEngine.MonoBehaviour
+    {
+        public PhotonView photonView => GetComponent<PhotonView>();
+    }
+}
