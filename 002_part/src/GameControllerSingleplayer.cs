@@ -172,7 +172,7 @@ public class GameControllerSingleplayer : GameController {
                 PreferencesManager.PlayerDefinition.money = PreferencesManager.PlayerDefinition.money + reward;
                 PreferencesManager.PlayerDefinition.moneyTotal += reward;
 
-                InfinarioController.Instance.ReportWonOfflineGame(levelName, player.Level, player.HitLvl, player.DefenseLvl, player.SpecialLvl, player.SpeedLvl, player.SpecialSkillId, opponent.Level, opponent.HitLvl, opponent.DefenseLvl, opponent.SpeedLvl, opponent.SpeedLvl, opponent.SpecialSkillId, player.LifeRatioRemaining, false);
+                InfinarioController.Instance.ReportWonOfflineGame(levelName, player.Level, player.HitLvl, player.DefenseLvl, player.SpecialLvl, player.SpeedLvl, player.SpecialSkillId, opponent.Level, opponent.HitLvl, opponent.DefenseLvl, opponent.SpecialLvl, opponent.SpeedLvl, opponent.SpecialSkillId, player.LifeRatioRemaining, false);
 			}
 
             // Damage adds up the lost life ratio of every opponent. Opponents left with 0.25 and
@@ -188,7 +188,7 @@ public class GameControllerSingleplayer : GameController {
             PreferencesManager.PlayerDefinition.ptsXP = PreferencesManager.PlayerDefinition.ptsXP + xpPoints;
 
 			if (!report.won) {
-				InfinarioController.Instance.ReportLostOfflineGame(levelName, player.Level, player.HitLvl, player.DefenseLvl, player.SpecialLvl, player.SpeedLvl, player.SpecialSkillId, opponent.Level, opponent.HitLvl, opponent.DefenseLvl, opponent.SpeedLvl, opponent.SpeedLvl, opponent.SpecialSkillId, player.LifeRatioRemaining, false);
+				InfinarioController.Instance.ReportLostOfflineGame(levelName, player.Level, player.HitLvl, player.DefenseLvl, player.SpecialLvl, player.SpeedLvl, player.SpecialSkillId, opponent.Level, opponent.HitLvl, opponent.DefenseLvl, opponent.SpecialLvl, opponent.SpeedLvl, opponent.SpecialSkillId, player.LifeRatioRemaining, false);
 			}
 		}
         // Saved once, after every change to the player definition above.
@@ -556,7 +556,7 @@ public class GameControllerSingleplayer : GameController {
 	}
 
 	protected virtual void Back() {
-		if (Input.GetKeyDown(KeyCode.Escape)) {
+		if (Input.GetKeyDown(KeyCode.Escape) && state == GameState.PLAYING) {
 			state = GameState.PAUSED;
 			// Freezes physics and scaled timers, including pending Invoke calls. Resuming has to
 			// restore timeScale.

@@ -1,0 +1,19 @@
+public enum PowerUpType {
+	RecoveryMe,
+	ChargeMe,
+	SwitchControlOthers,
+	SwitchControlMe,
+	GravityMe,
+	GravityOthers,
+	BigMe,
+	SmallMe,
+	SmallOthers,
+	FlexibleMe,
+	FlexibleOthers,
+	Attack,
+	Defense,
+	Kick,
+	Skull1,
+	Skull2,
+	Skull3
+}
