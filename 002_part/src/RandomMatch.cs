@@ -71,10 +71,9 @@ public class RandomMatch {
     
     private void UpdateTournamentProgress(MultiplayerTournamentProgress progress, GameReport report, GLTournament tournament) {
         List<GameReport> list = new List<GameReport>();
-        // A null array gets one empty slot, so the first saved list starts with a null entry ahead
-        // of the report.
+        // A null array starts empty, so the report becomes its first entry.
         if(progress.gamesReports == null)
-            progress.gamesReports = new GameReport[1]; // create one slot
+            progress.gamesReports = new GameReport[0];
         list.AddRange(progress.gamesReports);
         list.Add(report);
         progress.gamesReports = list.ToArray();

@@ -55,6 +55,7 @@ public class TournamentSelectionScreen : MenuScreen {
 	protected override void DoDrawGUI()
 	{
 		base.DoDrawGUI();
+		if(tutorial9Window.Showing) tutorial9Window.drawOnGUI();
 		
 		GUILayout.BeginArea(new Rect(Screen.width/2-270f*ratio, Screen.height/2-(196)*ratio, 540f*ratio, 412*ratio));
 		
