@@ -37,14 +37,29 @@ public static class Program
 			}
 			Engine.Frame();
 			waiting -= Step;
-			if (Engine.Text != shown) {
-				shown = Engine.Text;
+			string screen = Engine.Text + Lives();
+			if (screen != shown) {
+				shown = screen;
 				Console.WriteLine("---- screen ----");
 				Console.WriteLine(shown);
 				Console.WriteLine("----------------");
 			}
 			Thread.Sleep((int)(Step * 1000));
 		}
+	}
+
+	// What the fighters' life bars would show.
+	static string Lives()
+	{
+		GameController controller = GameController.Instance;
+		if (controller == null || controller.Players == null) {
+			return "";
+		}
+		string lives = "\nlife:";
+		foreach (GLPlayer p in controller.Players.Values) {
+			lives += " " + p.Name + " " + Mathf.RoundToInt(p.Life) + "/" + Mathf.RoundToInt(p.LifeFull);
+		}
+		return lives;
 	}
 
 	static bool Run(string command, ref float waiting)

@@ -69,6 +69,10 @@ public static class Scenes
 				f.SetValue(c, new Texture2D { name = f.Name });
 			} else if (f.FieldType == typeof(AudioClip)) {
 				f.SetValue(c, new AudioClip { name = f.Name });
+			} else if (f.FieldType == typeof(AudioClip[])) {
+				f.SetValue(c, new AudioClip[] { new AudioClip { name = f.Name } });
+			} else if (f.FieldType == typeof(AudioSource)) {
+				f.SetValue(c, c.gameObject.AddComponent<AudioSource>());
 			}
 		}
 	}

@@ -199,7 +199,7 @@ namespace UnityEngine
         internal static void Report(Exception e)
         {
             if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
-            Print("Exception: " + e);
+            Print("Exception: " + e.GetType().Name + ": " + e.Message + " at " + e.StackTrace?.Split('\n')[0].Trim());
         }
 
         static List<MonoBehaviour> Behaviours()

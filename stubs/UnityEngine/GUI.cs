@@ -329,7 +329,7 @@ namespace UnityEngine
             Aim(grid == null ? new Item[0] : new[] { grid }, text, grid == null ? 0 : Array.FindIndex(grid.cells, c => Same(c, text)));
         }
 
-        static bool Same(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
+        static bool Same(string a, string b) => string.Equals(a?.Trim(), b?.Trim(), StringComparison.OrdinalIgnoreCase);
 
         static void Aim(IEnumerable<Item> found, string what, object value)
         {
