@@ -40,7 +40,7 @@ public static class PreferencesManager {
 	/// Copies the stored values into the cached object, so every holder of it sees them.
 	/// </summary>
 	public static void ReloadPlayerDefinition() {
-		PlayerDefinition stored = Load<PlayerDefinition>("player");
+		PlayerDefinition stored = Load<PlayerDefinition>("player") ?? new PlayerDefinition();
 		foreach (FieldInfo field in typeof(PlayerDefinition).GetFields()) {
 			field.SetValue(PlayerDefinition, field.GetValue(stored));
 		}
