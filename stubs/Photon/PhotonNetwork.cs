@@ -2,32 +2,50 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Sockets;
 using System.Reflection;
+using System.Text.Json.Nodes;
 using UnityEngine;
 
 public static class PhotonNetwork
 {
     public static NetworkingPeer networkingPeer = new NetworkingPeer();
 
-    static string ServerAddress => Environment.GetEnvironmentVariable("PHOTON_SERVER") ?? "127.0.0.1:5055";
+    static ServerLink link;
+    static PhotonPlayer[] players = new PhotonPlayer[0];
+    static int nextViewId;
 
-    // Offline this client is never in a room.
-    public static PhotonPlayer[] playerList => new PhotonPlayer[0];
+    static PhotonNetwork()
+    {
+        Engine.Network += Update;
+    }
+
+    // This client's player; ID -1 until it is in a room.
+    public static PhotonPlayer player { get; private set; } = new PhotonPlayer(-1);
+
+    // The players in this client's room, itself included; none when not in a room.
+    public static PhotonPlayer[] playerList => players;
+
+    static bool InRoom => players.Length > 0;
 
     public static bool CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
     {
-        return EnterRoom("create room " + roomName);
+        return EnterRoom("create", roomName, roomOptions);
     }
 
     public static bool JoinOrCreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
     {
-        return EnterRoom("join or create room " + roomName);
+        return EnterRoom("joinorcreate", roomName, roomOptions);
     }
 
     public static bool JoinRoom(string roomName)
     {
-        return EnterRoom("join room " + roomName);
+        return EnterRoom("join", roomName, new RoomOptions());
+    }
+
+    // Joins an open, visible, not full room whose name starts with roomNamePrefix; if there is none: OnPhotonRandomJoinFailed.
+    public static bool JoinRandomRoom(string roomNamePrefix)
+    {
+        return EnterRoom("random", roomNamePrefix, new RoomOptions());
     }
 
     public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group)
@@ -37,60 +55,195 @@ public static class PhotonNetwork
 
     public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group, object[] data)
     {
-        GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(prefabName, typeof(GameObject)), position, rotation);
-        PhotonView view = gameObject.GetComponent<PhotonView>();
-        view.instantiationData = data;
-        return gameObject;
+        int viewId = 0;
+        if (InRoom)
+        {
+            viewId = nextViewId++;
+            link.Send(new JsonObject { ["op"] = "inst", ["view"] = viewId, ["prefab"] = prefabName, ["pos"] = ServerLink.Encode(position), ["rot"] = ServerLink.Encode(rotation), ["data"] = ServerLink.Encode(data) });
+        }
+        return Spawn(prefabName, position, rotation, data, viewId, true);
     }
 
     public static void Destroy(GameObject targetGo)
     {
+        PhotonView view = targetGo == null ? null : targetGo.GetComponent<PhotonView>();
+        if (InRoom && view != null)
+        {
+            link.Send(new JsonObject { ["op"] = "destroy", ["view"] = view.viewID });
+        }
         UnityEngine.Object.Destroy(targetGo);
     }
 
     public static int GetPing()
     {
-        return 0;
+        return link == null ? 0 : link.ping;
     }
 
+    // Leaves the room and closes the connection.
     public static void Disconnect()
     {
+        link?.Send(new JsonObject { ["op"] = "leave" });
+        Close();
         Debug.Log("photon: disconnected");
     }
 
-    // The room requests of stubs/Server plug in here; until then a room needs a server this client can talk to.
-    static bool EnterRoom(string request)
+    internal static void SendRpc(int viewId, string methodName, object[] parameters)
     {
-        Debug.Log("photon: " + request + ": " + (ServerAnswers() ? "the server at " + ServerAddress + " answered, but online rooms are not built yet" : "no server at " + ServerAddress));
-        SendMonoMessage("OnFailedToConnectToPhoton");
-        return false;
+        if (InRoom)
+        {
+            link.Send(new JsonObject { ["op"] = "rpc", ["view"] = viewId, ["name"] = methodName, ["args"] = ServerLink.Encode(parameters) });
+        }
     }
 
-    static bool ServerAnswers()
+    // Connects on the first room request; no server: OnFailedToConnectToPhoton.
+    static bool EnterRoom(string request, string roomName, RoomOptions roomOptions)
     {
-        string[] hostPort = ServerAddress.Split(':');
-        using (TcpClient client = new TcpClient())
+        if (link == null)
         {
-            try
+            link = ServerLink.Open(Receive);
+        }
+        if (link == null)
+        {
+            Debug.Log("photon: " + request + " " + roomName + ": no server at " + ServerLink.Address);
+            SendMonoMessage("OnFailedToConnectToPhoton");
+            return false;
+        }
+        link.Send(new JsonObject { ["op"] = request, ["room"] = roomName, ["max"] = roomOptions.maxPlayers, ["open"] = roomOptions.isOpen, ["visible"] = roomOptions.isVisible });
+        return true;
+    }
+
+    static void Close()
+    {
+        link?.Close();
+        link = null;
+        players = new PhotonPlayer[0];
+        player = new PhotonPlayer(-1);
+    }
+
+    // Every frame while connected: a ping each second, the owned views' streams every third frame (0.1 s).
+    static void Update()
+    {
+        if (link == null)
+        {
+            return;
+        }
+        networkingPeer.TimestampOfLastSocketReceive = link.lastReceive;
+        if (Time.frameCount % 30 == 0)
+        {
+            link.Send(new JsonObject { ["op"] = "ping", ["t"] = Environment.TickCount });
+        }
+        if (!InRoom || Time.frameCount % 3 != 0)
+        {
+            return;
+        }
+        foreach (PhotonView view in UnityEngine.Object.FindObjectsOfType<PhotonView>().Where(v => v.isMine))
+        {
+            PhotonStream stream = new PhotonStream(true);
+            Serialize(view, stream);
+            if (stream.values.Count > 0)
             {
-                return client.ConnectAsync(hostPort[0], int.Parse(hostPort[1])).Wait(1000);
-            }
-            catch (AggregateException)
-            {
-                return false;
+                link.Send(new JsonObject { ["op"] = "ser", ["view"] = view.viewID, ["data"] = ServerLink.Encode(stream.values.ToArray()) });
             }
         }
     }
 
-    // Calls the parameterless method of that name, public or not, on every MonoBehaviour in the scene.
-    internal static void SendMonoMessage(string methodName)
+    // What the server sends, on the main thread; null: the server is gone.
+    static void Receive(JsonObject message)
+    {
+        if (message == null)
+        {
+            Close();
+            Debug.Log("photon: lost the server at " + ServerLink.Address);
+            SendMonoMessage("OnConnectionFail");
+            return;
+        }
+        string op = (string)message["op"];
+        switch (op)
+        {
+            case "joined":
+                player = new PhotonPlayer((int)message["actor"]);
+                nextViewId = (int)message["views"];
+                players = message["players"].AsArray().Select(id => new PhotonPlayer((int)id)).ToArray();
+                SendMonoMessage("OnJoinedRoom");
+                break;
+            case "entered":
+            case "left":
+                players = message["players"].AsArray().Select(id => new PhotonPlayer((int)id)).ToArray();
+                SendMonoMessage(op == "entered" ? "OnPhotonPlayerConnected" : "OnPhotonPlayerDisconnected", new PhotonPlayer((int)message["actor"]));
+                break;
+            case "failed":
+                string request = (string)message["request"];
+                SendMonoMessage(request == "random" ? "OnPhotonRandomJoinFailed" : request == "create" ? "OnPhotonCreateRoomFailed" : "OnPhotonJoinRoomFailed");
+                break;
+            case "inst":
+                Spawn((string)message["prefab"], (Vector3)ServerLink.Decode(message["pos"]), (Quaternion)ServerLink.Decode(message["rot"]), (object[])ServerLink.Decode(message["data"]), (int)message["view"], false);
+                break;
+            case "rpc":
+            case "destroy":
+            case "ser":
+                PhotonView view = UnityEngine.Object.FindObjectsOfType<PhotonView>().FirstOrDefault(v => v.viewID == (int)message["view"]);
+                if (view == null)
+                {
+                    Debug.Log("photon: no view " + message["view"] + " for " + op + " " + message["name"]);
+                }
+                else if (op == "rpc")
+                {
+                    view.Execute((string)message["name"], (object[])ServerLink.Decode(message["args"]));
+                }
+                else if (op == "destroy")
+                {
+                    UnityEngine.Object.Destroy(view.gameObject);
+                }
+                else
+                {
+                    Serialize(view, new PhotonStream(false, (object[])ServerLink.Decode(message["data"])));
+                }
+                break;
+        }
+    }
+
+    // The view's id, owner and data are set on the prefab while it is copied, so the copy has them from Awake on.
+    static GameObject Spawn(string prefabName, Vector3 position, Quaternion rotation, object[] data, int viewId, bool mine)
+    {
+        GameObject prefab = (GameObject)Resources.Load(prefabName, typeof(GameObject));
+        PhotonView view = prefab.GetComponent<PhotonView>();
+        int sceneId = view.viewID;
+        view.viewID = viewId == 0 ? sceneId : viewId;
+        view.isMine = mine;
+        view.instantiationData = data;
+        GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(prefab, position, rotation);
+        view.viewID = sceneId;
+        view.isMine = true;
+        view.instantiationData = null;
+        return gameObject;
+    }
+
+    // OnPhotonSerializeView on each script of the view's object, writing or reading the one stream.
+    static void Serialize(PhotonView view, PhotonStream stream)
+    {
+        object[] arguments = { stream, new PhotonMessageInfo() };
+        foreach (MonoBehaviour behaviour in view.GetComponents<MonoBehaviour>())
+        {
+            MethodInfo method = FindMethod(behaviour.GetType(), "OnPhotonSerializeView", arguments).FirstOrDefault();
+            try
+            {
+                method?.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, arguments, null);
+            }
+            catch (Exception e)
+            {
+                Engine.Report(e);
+            }
+        }
+    }
+
+    // A PUN callback: the method of that name, with the value or parameterless, on every enabled MonoBehaviour in the scene.
+    internal static void SendMonoMessage(string methodName, object value = null)
     {
         foreach (MonoBehaviour behaviour in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
         {
-            MethodInfo method = FindMethod(behaviour.GetType(), methodName, new object[0]).FirstOrDefault();
-            if (method != null)
+            if (behaviour.enabled)
             {
-                method.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, null, null);
+                Engine.Deliver(behaviour, methodName, value != null, value);
             }
         }
     }

@@ -3,7 +3,7 @@ namespace ExitGames.Client.Photon
 {
     public class PhotonPeer
     {
-        // Milliseconds; only a received packet moves it, so offline it stays 0.
+        // Environment.TickCount (ms) of the last message from the server; offline it stays 0.
         public int TimestampOfLastSocketReceive { get; internal set; }
     }
 }

@@ -8,6 +8,13 @@ public class NetworkingPeer : ExitGames.Client.Photon.PhotonPeer
 
 public class PhotonPlayer
 {
+    internal PhotonPlayer(int id)
+    {
+        ID = id;
+    }
+
+    // The actor number: 1, 2... in the order the players joined the room.
+    public int ID { get; }
 }
 
 public struct PhotonMessageInfo

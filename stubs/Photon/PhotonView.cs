@@ -7,12 +7,14 @@ public class PhotonView : Component
 {
     // Every view belongs to this client (PhotonNetwork.Instantiate included) unless another player instantiated it.
     public bool isMine { get; internal set; } = true;
-    public int viewID { get; set; }
+    // A scene's view is 1 unless the scene sets another; network instantiations get theirs from the server.
+    public int viewID { get; set; } = 1;
     public object[] instantiationData { get; internal set; }
 
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {
-        // Offline there are no other clients, so Others reaches nobody.
+        // Reaches the others when in a room; All runs it here too.
+        PhotonNetwork.SendRpc(viewID, methodName, parameters);
         if (target == PhotonTargets.All)
         {
             Execute(methodName, parameters);

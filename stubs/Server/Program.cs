@@ -7,6 +7,7 @@ public static class Program
 	public static void Main()
 	{
 		Http.Start(int.Parse(Setting("HTTP_PORT", "8080")), Setting("OFFER_CODE", "4"));
+		Photon.Start(int.Parse(Setting("PHOTON_PORT", "5055")));
 		Thread.Sleep(Timeout.Infinite);
 	}
 

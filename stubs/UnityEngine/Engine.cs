@@ -15,6 +15,8 @@ namespace UnityEngine
         public static string DataPath = Environment.GetEnvironmentVariable("GAME_DATA") ?? "./data";
         public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
         public static event Action<string> Log;
+        // The network stand-ins (stubs/Photon) deliver here, each frame, what arrived since the last one.
+        internal static event Action Network;
 
         internal const float Step = 1f / 30;
         internal static readonly List<GameObject> objects = new List<GameObject>();
@@ -75,6 +77,7 @@ namespace UnityEngine
                 LoadScene(scene);
             }
             Input.BeginFrame();
+            Network?.Invoke();
 
             foreach (var b in Behaviours())
                 if (!b.started && Alive(b))
