@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -11,6 +13,8 @@ public static class TestGame
 	public static void Start()
 	{
 		Engine.DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		// The game's servers: a closed port on this machine unless a test starts the stand-in.
+		Environment.SetEnvironmentVariable("GAME_SERVERS", "http://127.0.0.1:9");
 		Engine.Reset();
 		PreferencesManager.ReloadPlayerDefinition();
 		ScreenManager.Args = null;
@@ -35,6 +39,32 @@ public static class TestGame
 	public static void Step()
 	{
 		Engine.Wait(0.2f);
+	}
+
+	// Runs frames, in real time, until the condition holds (an HTTP answer may take a moment).
+	public static void Until(Func<bool> condition)
+	{
+		for (int i = 0; i < 300 && !condition(); i++) {
+			Engine.Frame();
+			Thread.Sleep(10);
+		}
+		Assert.True(condition());
+	}
+
+	static int serversPort;
+
+	// The stand-in for the game's HTTP servers, in this process, answering the given offer code.
+	public static void GameServers(string offerCode)
+	{
+		if (serversPort == 0) {
+			TcpListener probe = new TcpListener(System.Net.IPAddress.Loopback, 0);
+			probe.Start();
+			serversPort = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			Http.Start(serversPort, offerCode);
+		}
+		Http.OfferCode = offerCode;
+		Environment.SetEnvironmentVariable("GAME_SERVERS", "http://127.0.0.1:" + serversPort);
 	}
 
 	public static void Click(string text)

@@ -115,6 +115,7 @@ public class Menu : MonoBehaviour
 		// checkMatchesRemaining calls screen.ShowDailyRewardWindow, so it has to run after screen
 		// has been assigned above.
 		checkMatchesRemaining();
+		checkMatchesRemainingOnline();
         
 		// The Launcher object is created further down and survives only if something else keeps it
 		// across scene loads. Finding it here means this is a later visit to the menu, so the
@@ -332,10 +333,9 @@ public class Menu : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The server text is parsed as whole seconds since the Unix epoch. It is built as ticks from
-	/// year 1, shifted by the local UTC offset, and then moved 1969 years forward; for example, 0
-	/// becomes 1 Jan 1970 local time. A body that is not a number makes long.Parse throw inside the
-	/// coroutine, and then nothing is saved.
+	/// The server text is parsed as whole seconds since the Unix epoch and read as a local date;
+	/// for example, 0 becomes 1 Jan 1970 UTC in local time. A body that is not a number makes
+	/// long.Parse throw inside the coroutine, and then nothing is saved.
 	/// </summary>
 	private IEnumerator GetTime() {
 	    yield return www;
@@ -344,12 +344,7 @@ public class Menu : MonoBehaviour
 	    PlayerDefinition playerDefinition = PreferencesManager.PlayerDefinition;
 	    
 	    Debug.Log(long.Parse(www.text) * 1000L);
-	    this.dateTime = new System.DateTime(0);
-        this.dateTime = this.dateTime.AddMilliseconds(long.Parse(www.text) * 1000L);
-	    
-	    this.dateTime = this.dateTime.Add(System.DateTime.Now - System.DateTime.UtcNow);
-	    
-	    this.dateTime = this.dateTime.AddYears(1969);
+	    this.dateTime = DateTimeOffset.FromUnixTimeSeconds(long.Parse(www.text)).LocalDateTime;
         
         
         // If the day from the server does not match the stored day, the allowance and date go back

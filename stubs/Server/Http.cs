@@ -6,6 +6,8 @@ using System.Threading.Tasks;
 
 public static class Http
 {
+	public static string OfferCode;
+
 	// Serves until the process ends: /offers/sfm37.php answers the offer code of the setting,
 	// /offers/report.php answers OK, /time.php the current Unix seconds.
 	public static void Start(int port, string offerCode)
@@ -13,6 +15,7 @@ public static class Http
 		HttpListener listener = new HttpListener();
 		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		listener.Start();
+		OfferCode = offerCode;
 		Console.WriteLine("http: listening on 127.0.0.1:" + port + ", offer code " + offerCode);
 		Task.Run(() => {
 			while (true) {
@@ -21,7 +24,7 @@ public static class Http
 				Console.WriteLine("http: " + context.Request.Url.PathAndQuery);
 				string body = null;
 				if (path == "/offers/sfm37.php") {
-					body = offerCode;
+					body = OfferCode;
 				} else if (path == "/offers/report.php") {
 					body = "OK";
 				} else if (path == "/time.php") {
