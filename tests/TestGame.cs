@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
@@ -15,6 +17,13 @@ public static class TestGame
 		Engine.DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		// The game's servers: a closed port on this machine unless a test starts the stand-in.
 		Environment.SetEnvironmentVariable("GAME_SERVERS", "http://127.0.0.1:9");
+		Restart();
+	}
+
+	// Starts the game again on the data saved so far, as a new run of the app.
+	public static void Restart()
+	{
+		Log.Clear();
 		Engine.Reset();
 		PreferencesManager.ReloadPlayerDefinition();
 		ScreenManager.Args = null;
@@ -72,5 +81,73 @@ public static class TestGame
 		Assert.Contains(text, Engine.Text);
 		Engine.Click(text);
 		Step();
+	}
+
+	public static void Select(string text)
+	{
+		Engine.Select(text);
+		Step();
+	}
+
+	// Every line the game printed since the last start.
+	public static readonly List<string> Log = new List<string>();
+
+	static TestGame()
+	{
+		Engine.Log += Log.Add;
+	}
+
+	// Loads the menu as a finished match does, with its reason (e.g. 4: tournament match won).
+	public static void ReturnFromMatch(int reason)
+	{
+		ScreenManager.Args = new object[] { reason };
+		Engine.LoadScene("Menu");
+		Step();
+	}
+
+	// What is stored now, read back into the player definition.
+	public static PlayerDefinition Saved()
+	{
+		PreferencesManager.ReloadPlayerDefinition();
+		return PreferencesManager.PlayerDefinition;
+	}
+
+	// The clock that HealthRecoverer and the matches keep lastHealthRecovered in.
+	public static long HealthClock()
+	{
+		return (long)(DateTime.UtcNow - new DateTime(2016, 1, 1)).TotalSeconds;
+	}
+
+	// Saves tournament matches with these results ('W' won, 'L' lost) into the tournament's and the
+	// overall progress, counted as a finished match counts them; returns the tournament's.
+	public static MultiplayerTournamentProgress Played(int tournamentId, string results)
+	{
+		MultiplayerTournamentProgress progress = PreferencesManager.LoadMultiplayerTournamentProgress(tournamentId);
+		MultiplayerTournamentProgress overall = PreferencesManager.LoadMultiplayerOverallTournamentProgress();
+		progress.entered = true;
+		progress.tournamentPlayedTimes = Math.Max(1, progress.tournamentPlayedTimes);
+		foreach (char result in results) {
+			GameReport report = new GameReport { won = result == 'W', tournamentId = tournamentId, season = progress.tournamentPlayedTimes };
+			Count(progress, report);
+			Count(overall, report);
+		}
+		PreferencesManager.SaveMultiplayerTournamentProgress(progress);
+		PreferencesManager.SaveMultiplayerTournamentProgress(overall);
+		return progress;
+	}
+
+	static void Count(MultiplayerTournamentProgress p, GameReport report)
+	{
+		p.gamesReports = p.gamesReports.Append(report).ToArray();
+		if (report.won) {
+			p.gamesWon++;
+			p.gamesWonInRow = p.lastGameWon ? p.gamesWonInRow + 1 : 1;
+		} else {
+			p.gamesLost++;
+			p.gamesLostInRow = p.lastGameWon ? 1 : p.gamesLostInRow + 1;
+		}
+		p.lastGameWon = report.won;
+		p.gamesPlayed++;
+		p.gamesPlayedFinished++;
 	}
 }

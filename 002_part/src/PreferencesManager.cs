@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Xml.Serialization;
@@ -13,6 +14,7 @@ public static class PreferencesManager {
 
 	private static PlayerDefinition playerDefinition;
 	private static Conf conf;
+	private static GameReport resetReport;
 
 	public static PlayerDefinition PlayerDefinition {
 		get {
@@ -69,12 +71,21 @@ public static class PreferencesManager {
 	/// <summary>
 	/// Drops the last report and counts the rest again the way a finished match counts it, so the
 	/// wins, losses and streaks are those from before that match. Nothing happens without a report.
+	/// The overall progress, reset right after a tournament's, drops that same match, which is not
+	/// its own last report when another match was played since.
 	/// </summary>
 	public static void ResetLastMatch(MultiplayerTournamentProgress progress) {
-		if (progress.gamesReports.Length == 0) {
+		int index = progress.gamesReports.Length - 1;
+		if (progress.tournamentId == 0) {
+			index = System.Array.FindLastIndex(progress.gamesReports, report => resetReport != null && report.tournamentId == resetReport.tournamentId && report.season == resetReport.season && report.date == resetReport.date && report.time == resetReport.time);
+		}
+		resetReport = index < 0 || progress.tournamentId == 0 ? null : progress.gamesReports[index];
+		if (index < 0) {
 			return;
 		}
-		System.Array.Resize(ref progress.gamesReports, progress.gamesReports.Length - 1);
+		List<GameReport> reports = new List<GameReport>(progress.gamesReports);
+		reports.RemoveAt(index);
+		progress.gamesReports = reports.ToArray();
 
 		progress.gamesWon = progress.gamesLost = progress.gamesWonInRow = progress.gamesLostInRow = 0;
 		progress.gamesPlayed = progress.gamesPlayedFinished = 0;

@@ -117,7 +117,7 @@ namespace UnityEngine
         public static void Label(Rect position, string text) => Gui.Label(text);
         public static void Label(Rect position, string text, GUIStyle style) => Gui.Label(text);
         public static void Label(Rect position, GUIContent content, GUIStyle style) => Gui.Label(Gui.Shown(content));
-        public static void Label(Rect position, Texture image, GUIStyle style) { }
+        public static void Label(Rect position, Texture image, GUIStyle style) => Gui.Label(Gui.Name(image));
         public static void Box(Rect position, string text) => Gui.Label(text);
         public static void Box(Rect position, string text, GUIStyle style) => Gui.Label(text);
         public static void DrawTexture(Rect position, Texture image) { }
@@ -145,7 +145,7 @@ namespace UnityEngine
         public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) => Gui.Label(text);
         public static void Label(GUIContent content, params GUILayoutOption[] options) => Gui.Label(Gui.Shown(content));
         public static void Label(GUIContent content, GUIStyle style, params GUILayoutOption[] options) => Gui.Label(Gui.Shown(content));
-        public static void Label(Texture image, GUIStyle style, params GUILayoutOption[] options) { }
+        public static void Label(Texture image, GUIStyle style, params GUILayoutOption[] options) => Gui.Label(Gui.Name(image));
         public static void Box(string text, params GUILayoutOption[] options) => Gui.Label(text);
         public static void Box(string text, GUIStyle style, params GUILayoutOption[] options) => Gui.Label(text);
 
@@ -258,8 +258,8 @@ namespace UnityEngine
         }
 
         internal static string Name(Texture image) => image == null ? "" : image.name;
-        // A label with an icon shows the icon's name before its text, e.g. "i_wins 3".
-        internal static string Shown(GUIContent content) => content.image == null || string.IsNullOrEmpty(content.text) ? content.text : Name(content.image) + " " + content.text.Trim();
+        // A label with an icon shows the icon's name before its text, e.g. "i_wins 3"; an icon alone, its name.
+        internal static string Shown(GUIContent content) => content.image == null || string.IsNullOrEmpty(content.text) ? Name(content) : Name(content.image) + " " + content.text.Trim();
         internal static string Name(GUIContent content) => string.IsNullOrEmpty(content.text) ? Name(content.image) : content.text;
 
         internal static void Label(string text)
