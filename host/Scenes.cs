@@ -12,6 +12,8 @@ public static class Scenes
 		for (int i = 1; i <= 4; i++) {
 			Engine.Scenes["GamePlayLevel" + i] = GamePlayLevel;
 		}
+		Engine.Scenes["LoadingScreenMultiplayer"] = LoadingScreen<LoadingScreenMultiplayerScript>;
+		Engine.Scenes["LoadingScreenFriend"] = LoadingScreen<LoadingScreenFriendScript>;
 	}
 
 	static void Menu()
@@ -42,6 +44,15 @@ public static class Scenes
 			Fill(controller.AddComponent<GameControllerSingleplayer>());
 			Fill(controller.AddComponent<PowerUpsGeneratorSingleplayer>());
 		}
+	}
+
+	// A loading scene: its script with a PhotonView, and the loading text.
+	static void LoadingScreen<T>() where T : Component
+	{
+		Make<GUIControllerLoading>("GUIControllerLoading");
+		GameObject screen = new GameObject("LoadingScreen");
+		screen.AddComponent<PhotonView>();
+		Fill(screen.AddComponent<T>());
 	}
 
 	static GameObject Make<T>(string name) where T : Component

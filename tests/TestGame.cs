@@ -17,6 +17,7 @@ public static class TestGame
 		Engine.DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		// The game's servers: a closed port on this machine unless a test starts the stand-in.
 		Environment.SetEnvironmentVariable("GAME_SERVERS", "http://127.0.0.1:9");
+		Environment.SetEnvironmentVariable("PHOTON_SERVER", "127.0.0.1:9");
 		Restart();
 	}
 

@@ -58,9 +58,20 @@ public class FriendConnectionManager {
 		InfinarioController.Instance.ReportInvitationDeclinedGame();
 	}
 
+	/// <summary>
+	/// The inviting side opens the friend loading screen, which creates the room and invites with
+	/// its id.
+	/// </summary>
+	public void InviteFriend(string level) {
+		ScreenManager.LoadLevel("LoadingScreenFriend", true, null, true, true, level);
+	}
+
+	// Only the inviting side sends; the invited side joined the room it was sent.
 	public void SendRoomId(string roomId) {
-		Invitations.Send(roomId);
-		InfinarioController.Instance.ReportInvitationSentGame();
+		if (RoomId == null) {
+			Invitations.Send(roomId);
+			InfinarioController.Instance.ReportInvitationSentGame();
+		}
 	}
 
 	// The invitation carries only the room id. The level reaches the friend over Photon

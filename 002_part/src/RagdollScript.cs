@@ -30,6 +30,20 @@ public class RagdollScript : MonoBehaviour {
 	private int shortsId;
 	private int specialShown = -1;
 
+	/// <summary>
+	/// A fighter the game server spawned arrives on the other devices with its player id as the
+	/// first instantiation data; it takes the id as its tags and registers as SetPlayer does there.
+	/// </summary>
+	void Awake() {
+		PhotonView view = GetComponent<PhotonView>();
+		if (view != null && !view.isMine) {
+			int playerId = (int)view.instantiationData[0];
+			tag = playerId.ToString();
+			SetupBodyPartsTags(playerId);
+			SetPlayer(GameController.Instance.Players[playerId]);
+		}
+	}
+
 	void Start() {
 		ratio = ScreenHelper.GetScreenRatio();
 		foreach (Rigidbody2D part in GetComponentsInChildren<Rigidbody2D>()) {

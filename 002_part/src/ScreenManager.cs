@@ -26,7 +26,14 @@ public static class ScreenManager {
 		Application.LoadLevel(level);
 	}
 
+	/// <summary>
+	/// The friend loading screen's call (3, arcade, specials, player, opponent, players, level,
+	/// tournament, gameVersion, direct) is laid out as the online match reads it, without progress.
+	/// </summary>
 	public static void LoadLevel(string level, params object[] args) {
+		if (args.Length == 10) {
+			args = new object[] { args[0], args[7], null, args[3], args[4], args[5], args[6], args[8] };
+		}
 		Args = args;
 		Application.LoadLevel(level);
 	}
@@ -37,7 +44,7 @@ public static class ScreenManager {
 	/// </summary>
 	public static void LoadLevelWithLoadingScreenSingleplayer(string level, object[] args) {
 		int difficulty = (int)args[0];
-		GLPlayer player = LocalPlayer();
+		GLPlayer player = LocalPlayer(1);
 		int skillLvl = difficulty * 3;
 		GLPlayer computer = new GLPlayer(2, skillLvl, skillLvl, skillLvl, skillLvl, new Color(1, 0, 0), new Color(0, 0, 0), -1, 0, 0, 0, 0, "CPU", player.Level, 0, 0, 1f, Color.black);
 		computer.DifficultyLvl = difficulty + 1;
@@ -45,24 +52,36 @@ public static class ScreenManager {
 	}
 
 	/// <summary>
-	/// args: tournament, progress. No Photon server answers yet, so the tournament match is played
-	/// offline against a computer with the player's levels.
+	/// args: tournament, progress. The loading screen looks for an opponent online.
 	/// </summary>
 	public static void LoadLevelWithLoadingScreenMultiplayer(string level, object[] args) {
+		LoadLevel("LoadingScreenMultiplayer", level, args[0], args[1]);
+	}
+
+	/// <summary>
+	/// args: tournament, progress. With no server or no opponent, the tournament match is played
+	/// offline against a computer with the player's levels. Like an online match or RandomMatch, it
+	/// spends one of the day's matches; the controller saves it with the result.
+	/// </summary>
+	public static void LoadLevelOffline(string level, object[] args) {
 		GLTournament tournament = (GLTournament)args[0];
-		GLPlayer player = LocalPlayer();
+		PlayerDefinition def = PreferencesManager.PlayerDefinition;
+		def.remainingMatches--;
+		def.remainingMatchesOld = def.remainingMatches;
+		def.dateOld = System.DateTime.Today.Date.ToShortDateString();
+		GLPlayer player = LocalPlayer(1);
 		GLPlayer computer = new GLPlayer(2, player.HitLvl, player.DefenseLvl, player.SpeedLvl, player.SpecialLvl, new Color(1, 0, 0), new Color(0, 0, 0), -1, 0, 0, 0, 0, "CPU", player.Level, 0, 0, 1f, Color.black);
 		computer.DifficultyLvl = tournament.TournamentId;
 		LoadLevel(level, tournament.TournamentId, player, Players(player, computer), level, tournament, args[1]);
 	}
 
 	/// <summary>
-	/// The local fighter as id 1, with the attack and defense boosts folded into its levels.
+	/// The local fighter with the attack and defense boosts folded into its levels.
 	/// </summary>
-	private static GLPlayer LocalPlayer() {
+	public static GLPlayer LocalPlayer(int playerId) {
 		PlayerDefinition def = PreferencesManager.PlayerDefinition;
 		MultiplayerTournamentProgress overallProgress = PreferencesManager.LoadMultiplayerOverallTournamentProgress();
-		return new GLPlayer(1, def.hitLvl + def.boostAttack, def.defenseLvl + def.boostDefense, def.kickLvl, def.specialLvl, def.fillClr, def.outlineClr, def.specialSkillId, def.hatEqupId, def.shortsEqupId, def.glowesEqupId, def.bootsEqupId, def.nick, def.lvl, overallProgress.gamesWon, overallProgress.gamesLost, 1f, def.lightClr);
+		return new GLPlayer(playerId, def.hitLvl + def.boostAttack, def.defenseLvl + def.boostDefense, def.kickLvl, def.specialLvl, def.fillClr, def.outlineClr, def.specialSkillId, def.hatEqupId, def.shortsEqupId, def.glowesEqupId, def.bootsEqupId, def.nick, def.lvl, overallProgress.gamesWon, overallProgress.gamesLost, 1f, def.lightClr);
 	}
 
 	/// <summary>

@@ -10,7 +10,7 @@ using UnityEngine;
 
 internal class ServerLink
 {
-    internal static readonly string Address = Environment.GetEnvironmentVariable("PHOTON_SERVER") ?? "127.0.0.1:5055";
+    internal static string Address => Environment.GetEnvironmentVariable("PHOTON_SERVER") ?? "127.0.0.1:5055";
 
     readonly TcpClient client;
     readonly StreamWriter writer;

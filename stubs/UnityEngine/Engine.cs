@@ -165,7 +165,8 @@ namespace UnityEngine
             if (first == null || second == null) return false;
             var c1 = first.GetComponent<Collider2D>();
             var c2 = second.GetComponent<Collider2D>();
-            if (c1 != null && c2 != null && Physics2D.Ignored(c1, c2)) return true;
+            // Physics does not run while the game is paused (timeScale 0).
+            if (c1 != null && c2 != null && Physics2D.Ignored(c1, c2) || Time.timeScale == 0f) return true;
             bool trigger = c1 != null && c1.isTrigger || c2 != null && c2.isTrigger;
             Contact(first, second, c1, c2, trigger);
             Contact(second, first, c2, c1, trigger);
