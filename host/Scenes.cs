@@ -62,8 +62,8 @@ public static class Scenes
 		return go;
 	}
 
-	// Sets every unset style, skin, font and texture field, as the editor's inspector would; art
-	// is a blank placeholder named after the field.
+	// Sets every unset style, skin, font, texture, sound and object field, as the editor's inspector would; art
+	// and effects are blank placeholders named after the field.
 	static void Fill(Component c)
 	{
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
@@ -84,6 +84,8 @@ public static class Scenes
 				f.SetValue(c, new AudioClip[] { new AudioClip { name = f.Name } });
 			} else if (f.FieldType == typeof(AudioSource)) {
 				f.SetValue(c, c.gameObject.AddComponent<AudioSource>());
+			} else if (f.FieldType == typeof(GameObject)) {
+				f.SetValue(c, new GameObject(f.Name));
 			}
 		}
 	}

@@ -79,6 +79,12 @@ public class OnlineTests
 			Assert.Equal(1, GameController.Instance.Player.PlayerId);
 			BothReady(bob);
 
+			// Bob's touch goes to the host, which pulls his fighter towards it.
+			float x = GameController.Instance.Players[2].Position.x;
+			bob.Say("touch 600 100");
+			Until(() => GameController.Instance.Players[2].Position.x > x + 1);
+			bob.Say("release");
+
 			Engine.Hit("1/Body", "2/Head");
 			Until(() => bob.Screen.Contains("life: Bob 95/100 Ann 95/100"));
 			while (GameController.Instance.Player.Life > 0) {

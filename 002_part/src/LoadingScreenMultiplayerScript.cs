@@ -18,7 +18,6 @@ public class LoadingScreenMultiplayerScript : Photon.MonoBehaviour
     private MultiplayerTournamentProgress progress;
     private GLPlayer player;
     private Dictionary<int, GLPlayer> players = new Dictionary<int, GLPlayer>();
-    private bool opponentFound = false;
     private Lang lang;
 
     private void Awake()
@@ -37,7 +36,7 @@ public class LoadingScreenMultiplayerScript : Photon.MonoBehaviour
 
     void Update()
     {
-        if (!opponentFound && Time.timeSinceLevelLoad > waitingTime)
+        if (players.Count < tournament.Players && Time.timeSinceLevelLoad > waitingTime)
         {
             PlayOffline();
         }
@@ -74,7 +73,6 @@ public class LoadingScreenMultiplayerScript : Photon.MonoBehaviour
     void SetupFight(int playerId, int hitLvl, int defenseLvl, int speedLvl, int specialLvl, Color fillClr, Color outlineClr, int specialSkillId,
         int hatEqupId, int shortsEqupId, int glovesEqupId, int bootsEqupId, string name, int lvl, int wons, int looses, Color lightClr)
     {
-        opponentFound = true;
         GLPlayer opponent = new GLPlayer(playerId, hitLvl, defenseLvl, speedLvl, specialLvl, fillClr, outlineClr, specialSkillId, hatEqupId, shortsEqupId, glovesEqupId, bootsEqupId, name, lvl, wons, looses, 1f, lightClr);
         players.Add(opponent.PlayerId, opponent);
         ScreenManager.LoadLevel(nextScreen, 0, tournament, progress, player, opponent, players, nextScreen, gameVersion);

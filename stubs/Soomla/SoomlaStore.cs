@@ -1,4 +1,4 @@
-// Stand-in for Soomla Store: initialisation and the purchase calls, which always answer unpaid.
+// Stand-in for Soomla Store: initialisation only; nothing is ever bought.
 using UnityEngine;
 
 namespace Soomla.Store
@@ -13,19 +13,6 @@ namespace Soomla.Store
         {
             Debug.Log("store: initialized with " + storeAssets.GetType().Name);
             return true;
-        }
-    }
-
-    public static class StoreInventory
-    {
-        public static void BuyItem(string itemId)
-        {
-            Debug.Log("store: not paid " + itemId);
-        }
-
-        public static int GetItemBalance(string itemId)
-        {
-            return 0;
         }
     }
 }
