@@ -31,6 +31,10 @@ public class ComputerScript : MonoBehaviour {
 	}
 
 	void Start() {
+		// A replica on another device is moved by its owner and has no target here.
+		if (PlayerGameObject == null) {
+			return;
+		}
 		ragdoll = PlayerGameObject.GetComponent<RagdollScript>();
 		foreach (Rigidbody2D part in PlayerGameObject.GetComponentsInChildren<Rigidbody2D>()) {
 			if (part.gameObject.name == "Body") {
