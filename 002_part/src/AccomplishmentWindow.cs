@@ -37,9 +37,7 @@ public class AccomplishmentWindow : BaseWindow{
 		GUILayout.FlexibleSpace();
 		GUILayout.EndHorizontal();
 		GUILayout.Space (10*ratio);
-		if (GUILayout.Button ("OK", GUILayout.Width (260 * ratio), GUILayout.Height(57*ratio))) {
-			Showing = false;
-		}
+		OkButton ();
 	}
 
 	/// <summary>

@@ -46,6 +46,26 @@ public abstract class BaseWindow {
 	}
 
 	/// <summary>
+	/// A menu window's whole content: the caption and a message, both language keys, and OK.
+	/// </summary>
+	protected void DrawMessage(string captionKey, string messageKey) {
+		caption = Menu.Instance.Lang.GetString (captionKey);
+		GUILayout.Space (20*ratio);
+		GUILayout.Label (Menu.Instance.Lang.GetString (messageKey), labelStyle, GUILayout.Width (260*ratio), GUILayout.Height (124*ratio));
+		GUILayout.Space (10*ratio);
+		OkButton ();
+	}
+
+	/// <summary>
+	/// The OK button that closes the window.
+	/// </summary>
+	protected void OkButton() {
+		if (GUILayout.Button ("OK", GUILayout.Width (260 * ratio), GUILayout.Height(57*ratio))) {
+			Showing = false;
+		}
+	}
+
+	/// <summary>
 	/// Minutes and seconds, e.g. 75.4 seconds gives "1:15".
 	/// </summary>
 	protected string FormattedDuration(float seconds) {

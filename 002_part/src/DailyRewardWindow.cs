@@ -26,8 +26,6 @@ public class DailyRewardWindow : BaseWindow{
 		GUILayout.FlexibleSpace();
 		GUILayout.EndHorizontal();
 		GUILayout.Space (20*ratio);
-		if (GUILayout.Button ("OK", GUILayout.Width (260 * ratio), GUILayout.Height(57*ratio))) {
-			Showing = false;
-		}
+		OkButton ();
 	}
 }

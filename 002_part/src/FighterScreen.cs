@@ -6,9 +6,6 @@ using UnityEngine;
 /// </summary>
 public class FighterScreen : MenuScreen {
 
-	// Language keys of the abilities, indexed by specialSkillId as in SpecialAbilityScreen2.
-	string[] specials = new string[] { "energy_ball", "armor", "invisibility", "fire_punch", "big", "bolt", "electric_missle", "wind", "poison" };
-
 	protected override void LeftColumn()
 	{
 		GUILayout.Space(30f*ratio);
@@ -31,7 +28,7 @@ public class FighterScreen : MenuScreen {
 	protected override void RightColumn()
 	{
 		GUILayout.Space(30f*ratio);
-		if(GUILayout.Button(new GUIContent(" "+Menu.Instance.Lang.GetString(specials[playerDef.specialSkillId]), i_special), GUILayout.Width(260f*ratio), GUILayout.Height(57f*ratio)))
+		if(GUILayout.Button(new GUIContent(" "+Menu.Instance.Lang.GetString(SpecialSkill.Names[playerDef.specialSkillId]), i_special), GUILayout.Width(260f*ratio), GUILayout.Height(57f*ratio)))
 		{
 			NextScreen(new SpecialAbilityScreen2(), this);
 		}

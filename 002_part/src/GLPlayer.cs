@@ -41,7 +41,6 @@ public class GLPlayer {
 		SelectedGloves = EquipmentsManager.GetEquipment(glovesId);
 		LifeFull = 100;
 		Life = health * LifeFull;
-		LifeLast = Life;
 	}
 
 	public int PlayerId { get; private set; }

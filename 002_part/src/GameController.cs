@@ -410,19 +410,7 @@ public class GameController : Photon.MonoBehaviour {
 		List<GameReport> list = new List<GameReport>(progress.gamesReports);
 		list.Add(report);
 		progress.gamesReports = list.ToArray();
-
-		if (report.won) {
-			progress.gamesWon++;
-			progress.gamesWonInRow = progress.lastGameWon ? progress.gamesWonInRow + 1 : 1;
-			progress.lastGameWon = true;
-		} else {
-			progress.gamesLost++;
-			progress.gamesLostInRow = progress.lastGameWon ? 1 : progress.gamesLostInRow + 1;
-			progress.lastGameWon = false;
-		}
-		progress.gamesPlayed++;
-		progress.gamesPlayedFinished++;
-
+		progress.CountGame(report.won);
 		PreferencesManager.SaveMultiplayerTournamentProgress(progress);
 	}
 

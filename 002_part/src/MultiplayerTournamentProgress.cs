@@ -32,4 +32,20 @@ public class MultiplayerTournamentProgress {
 	// Used by XmlSerializer when loading.
 	private MultiplayerTournamentProgress() {
 	}
+
+	/// <summary>
+	/// Counts one more finished match in the totals and the streaks.
+	/// </summary>
+	public void CountGame(bool won) {
+		if (won) {
+			gamesWon++;
+			gamesWonInRow = lastGameWon ? gamesWonInRow + 1 : 1;
+		} else {
+			gamesLost++;
+			gamesLostInRow = lastGameWon ? 1 : gamesLostInRow + 1;
+		}
+		lastGameWon = won;
+		gamesPlayed++;
+		gamesPlayedFinished++;
+	}
 }

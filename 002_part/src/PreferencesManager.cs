@@ -91,16 +91,7 @@ public static class PreferencesManager {
 		progress.gamesPlayed = progress.gamesPlayedFinished = 0;
 		progress.lastGameWon = false;
 		foreach (GameReport report in progress.gamesReports) {
-			if (report.won) {
-				progress.gamesWon++;
-				progress.gamesWonInRow = progress.lastGameWon ? progress.gamesWonInRow + 1 : 1;
-			} else {
-				progress.gamesLost++;
-				progress.gamesLostInRow = progress.lastGameWon ? 1 : progress.gamesLostInRow + 1;
-			}
-			progress.lastGameWon = report.won;
-			progress.gamesPlayed++;
-			progress.gamesPlayedFinished++;
+			progress.CountGame(report.won);
 		}
 		SaveMultiplayerTournamentProgress(progress);
 	}

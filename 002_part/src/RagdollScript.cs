@@ -23,13 +23,6 @@ public class RagdollScript : MonoBehaviour {
 	/// </summary>
 	private Dictionary<string, float> effects = new Dictionary<string, float>();
 
-	private Color fillColor;
-	private Color outlineColor;
-	private int hatId;
-	private int glovesId;
-	private int shortsId;
-	private int specialShown = -1;
-
 	/// <summary>
 	/// A fighter the game server spawned arrives on the other devices with its player id as the
 	/// first instantiation data; it takes the id as its tags and registers as SetPlayer does there.
@@ -257,34 +250,27 @@ public class RagdollScript : MonoBehaviour {
 		wind.gameObject.SetActive(false);
 	}
 
-	// The menu's preview fighter keeps its looks and the special it demonstrates; the art that
-	// shows them is not part of the scripts.
+	// The menu's preview fighter is sent its looks and the special it demonstrates; the art that
+	// shows them is not part of the scripts, so nothing is kept.
 
 	void SetFillColor(Color color) {
-		fillColor = color;
 	}
 
 	void SetOutlineColor(Color color) {
-		outlineColor = color;
 	}
 
 	void SetHats(int id) {
-		hatId = id;
 	}
 
 	void SetGloves(int id) {
-		glovesId = id;
 	}
 
 	void SetShorts(int id) {
-		shortsId = id;
 	}
 
 	void FireSpecial(int specialSkillId) {
-		specialShown = specialSkillId;
 	}
 
 	void Reset() {
-		specialShown = -1;
 	}
 }

@@ -46,9 +46,7 @@ public static class ScreenManager {
 		int difficulty = (int)args[0];
 		GLPlayer player = LocalPlayer(1);
 		int skillLvl = difficulty * 3;
-		GLPlayer computer = new GLPlayer(2, skillLvl, skillLvl, skillLvl, skillLvl, new Color(1, 0, 0), new Color(0, 0, 0), -1, 0, 0, 0, 0, "CPU", player.Level, 0, 0, 1f, Color.black);
-		computer.DifficultyLvl = difficulty + 1;
-		LoadLevel(level, difficulty, player, Players(player, computer), level, args[1]);
+		LoadLevel(level, difficulty, player, Players(player, skillLvl, skillLvl, skillLvl, skillLvl, difficulty + 1), level, args[1]);
 	}
 
 	/// <summary>
@@ -70,9 +68,7 @@ public static class ScreenManager {
 		def.remainingMatchesOld = def.remainingMatches;
 		def.dateOld = System.DateTime.Today.Date.ToShortDateString();
 		GLPlayer player = LocalPlayer(1);
-		GLPlayer computer = new GLPlayer(2, player.HitLvl, player.DefenseLvl, player.SpeedLvl, player.SpecialLvl, new Color(1, 0, 0), new Color(0, 0, 0), -1, 0, 0, 0, 0, "CPU", player.Level, 0, 0, 1f, Color.black);
-		computer.DifficultyLvl = tournament.TournamentId;
-		LoadLevel(level, tournament.TournamentId, player, Players(player, computer), level, tournament, args[1]);
+		LoadLevel(level, tournament.TournamentId, player, Players(player, player.HitLvl, player.DefenseLvl, player.SpeedLvl, player.SpecialLvl, tournament.TournamentId), level, tournament, args[1]);
 	}
 
 	/// <summary>
@@ -85,10 +81,12 @@ public static class ScreenManager {
 	}
 
 	/// <summary>
-	/// Player 1 goes in first: the controller spawns in this order and computers need player 1's
-	/// object.
+	/// The player and a computer, player 2, with these levels. Player 1 goes in first: the
+	/// controller spawns in this order and computers need player 1's object.
 	/// </summary>
-	private static Dictionary<int, GLPlayer> Players(GLPlayer player, GLPlayer computer) {
+	private static Dictionary<int, GLPlayer> Players(GLPlayer player, int hitLvl, int defenseLvl, int speedLvl, int specialLvl, int difficultyLvl) {
+		GLPlayer computer = new GLPlayer(2, hitLvl, defenseLvl, speedLvl, specialLvl, new Color(1, 0, 0), new Color(0, 0, 0), -1, 0, 0, 0, 0, "CPU", player.Level, 0, 0, 1f, Color.black);
+		computer.DifficultyLvl = difficultyLvl;
 		Dictionary<int, GLPlayer> players = new Dictionary<int, GLPlayer>();
 		players.Add(player.PlayerId, player);
 		players.Add(computer.PlayerId, computer);

@@ -22,9 +22,7 @@ public class UnlockedTournamentWindow : BaseWindow{
 		GUILayout.Label (tournament.Name, labelStyle, GUILayout.Width (260*ratio), GUILayout.Height (57*ratio));
 		GUILayout.Label (tournament.Description, labelStyle, GUILayout.Width (260*ratio), GUILayout.Height (57*ratio));
 		GUILayout.Space (10*ratio);
-		if (GUILayout.Button ("OK", GUILayout.Width (260 * ratio), GUILayout.Height(57*ratio))) {
-			Showing = false;
-		}
+		OkButton ();
 	}
 
 	public void SetTournament(GLTournament tournament)

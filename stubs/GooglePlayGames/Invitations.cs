@@ -25,12 +25,8 @@ namespace GooglePlayGames
             }
         }
 
-        // The invited player accepted the invitation sent with this room id.
-        public static event Action<string> Accepted;
         // The invited player declined.
         public static event Action Declined;
-        // A Message from the other player.
-        public static event Action<string> MessageReceived;
 
         public static void Send(string roomId)
         {
@@ -45,11 +41,6 @@ namespace GooglePlayGames
         public static void Decline(Invitation invitation)
         {
             Request(new JsonObject { ["op"] = "decline", ["room"] = invitation.InvitationId });
-        }
-
-        public static void Message(string payload)
-        {
-            Request(new JsonObject { ["op"] = "msg", ["payload"] = payload });
         }
 
         static void Request(JsonObject message)
@@ -82,16 +73,10 @@ namespace GooglePlayGames
                     link = null;
                     break;
                 case "invite":
-                    received?.Invoke(new Invitation(new Participant((string)message["from"], (string)message["from"]), (string)message["room"]));
-                    break;
-                case "accept":
-                    Accepted?.Invoke((string)message["room"]);
+                    received?.Invoke(new Invitation(new Participant((string)message["from"]), (string)message["room"]));
                     break;
                 case "decline":
                     Declined?.Invoke();
-                    break;
-                case "msg":
-                    MessageReceived?.Invoke((string)message["payload"]);
                     break;
             }
         }

@@ -3,13 +3,11 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 {
     public class Participant
     {
-        public Participant(string participantId, string displayName)
+        public Participant(string displayName)
         {
-            ParticipantId = participantId;
             DisplayName = displayName;
         }
 
-        public string ParticipantId { get; }
         public string DisplayName { get; }
     }
 

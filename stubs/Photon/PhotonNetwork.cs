@@ -236,15 +236,12 @@ public static class PhotonNetwork
         }
     }
 
-    // A PUN callback: the method of that name, with the value or parameterless, on every enabled MonoBehaviour in the scene.
+    // A PUN callback: the method of that name, with the value or parameterless, on every MonoBehaviour in the scene.
     internal static void SendMonoMessage(string methodName, object value = null)
     {
         foreach (MonoBehaviour behaviour in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
         {
-            if (behaviour.enabled)
-            {
-                Engine.Deliver(behaviour, methodName, value != null, value);
-            }
+            Engine.Deliver(behaviour, methodName, value != null, value);
         }
     }
 

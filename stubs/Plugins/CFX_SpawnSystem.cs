@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class CFX_SpawnSystem
 {
-    public static GameObject GetNextObject(GameObject sourceObj, bool activateObject = true)
+    public static GameObject GetNextObject(GameObject sourceObj, bool activateObject)
     {
         GameObject copy = (GameObject)Object.Instantiate(sourceObj, sourceObj.transform.position, sourceObj.transform.rotation);
         copy.SetActive(activateObject);

@@ -25,11 +25,6 @@ namespace FyberPlugin
             finished(true);
         }
 
-        public static void ShowBanner()
-        {
-            Debug.Log("ads: banner shown");
-        }
-
         public static void HideBanner()
         {
             Debug.Log("ads: banner hidden");

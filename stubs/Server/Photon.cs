@@ -108,13 +108,9 @@ public static class Photon
 			signedIn.Add(client);
 			break;
 		case "invite":
-		case "msg":
-			Client friend = signedIn.FirstOrDefault(c => c != client);
-			if (op == "invite") {
-				inviters[(string)message["room"]] = client;
-				message["from"] = client.Name;
-			}
-			Send(friend, message);
+			inviters[(string)message["room"]] = client;
+			message["from"] = client.Name;
+			Send(signedIn.FirstOrDefault(c => c != client), message);
 			break;
 		case "accept":
 		case "decline":

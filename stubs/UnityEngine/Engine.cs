@@ -46,7 +46,6 @@ namespace UnityEngine
             Gui.Reset();
             Screen.Reset();
             Resources.Reset();
-            Application.loadedLevelName = "";
             Social.Reset();
             Random.Reset();
             Physics2D.Reset();
@@ -63,7 +62,6 @@ namespace UnityEngine
             foreach (var go in objects.ToArray())
                 if (go.transform.parent == null && !go.keep) DestroyNow(go);
             objects.RemoveAll(g => g.destroyed);
-            Application.loadedLevelName = name;
             Time.levelStart = Time.now;
             try { build(); } catch (Exception e) { Report(e); }
         }
@@ -88,7 +86,7 @@ namespace UnityEngine
             foreach (var b in Behaviours())
                 if (b.started && Alive(b)) Lifecycle(b, "Update");
 
-            while (Time.fixedDeltaTime > 0 && nextFixed <= Time.now + 1e-6)
+            while (nextFixed <= Time.now + 1e-6)
             {
                 Time.fixedTime = (float)nextFixed;
                 foreach (var b in Behaviours())
@@ -216,7 +214,7 @@ namespace UnityEngine
             return list;
         }
 
-        static bool Alive(MonoBehaviour b) => !b.destroyed && b.enabled && b.gameObject.live;
+        static bool Alive(MonoBehaviour b) => !b.destroyed && b.gameObject.live;
 
         // Methods of that name declared on the type or its bases (public or not), most derived first.
         static MethodInfo[] Methods(Type type, string name)
@@ -354,7 +352,6 @@ namespace UnityEngine
                 if (top.Current is IEnumerator inner) { co.stack.Push(inner); continue; }
                 co.wait = top.Current;
                 co.frame = Time.frameCount;
-                if (co.wait is WaitForSeconds w) co.until = Time.now + w.seconds;
                 return;
             }
             co.done = true;
@@ -365,29 +362,18 @@ namespace UnityEngine
             switch (co.wait)
             {
                 case WWW www: return www.isDone;
-                case WaitForSeconds _: return Time.now + 1e-6 >= co.until;
                 case Coroutine other: return other.done;
                 default: return Time.frameCount > co.frame;
             }
         }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object wait;
         internal int frame;
-        internal double until;
         internal bool done;
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal readonly float seconds;
-
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 }

@@ -7,15 +7,8 @@ namespace UnityEngine
 {
     public enum TextAnchor
     {
-        UpperLeft,
-        UpperCenter,
-        UpperRight,
         MiddleLeft,
-        MiddleCenter,
-        MiddleRight,
-        LowerLeft,
-        LowerCenter,
-        LowerRight
+        MiddleCenter
     }
 
     [Serializable]
@@ -24,14 +17,10 @@ namespace UnityEngine
         public RectOffset() { }
         public RectOffset(int left, int right, int top, int bottom)
         {
-            this.left = left;
-            this.right = right;
             this.top = top;
             this.bottom = bottom;
         }
 
-        public int left { get; set; }
-        public int right { get; set; }
         public int top { get; set; }
         public int bottom { get; set; }
     }
@@ -45,52 +34,35 @@ namespace UnityEngine
     [Serializable]
     public sealed class GUIStyle
     {
-        public GUIStyle() { }
-
-        public GUIStyle(GUIStyle other)
-        {
-            font = other.font;
-            fontSize = other.fontSize;
-            alignment = other.alignment;
-            wordWrap = other.wordWrap;
-            fixedWidth = other.fixedWidth;
-            fixedHeight = other.fixedHeight;
-            normal.textColor = other.normal.textColor;
-            padding = new RectOffset(other.padding.left, other.padding.right, other.padding.top, other.padding.bottom);
-            margin = new RectOffset(other.margin.left, other.margin.right, other.margin.top, other.margin.bottom);
-        }
-
         public Font font { get; set; }
         public int fontSize { get; set; }
         public TextAnchor alignment { get; set; }
         public bool wordWrap { get; set; }
         public float fixedWidth { get; set; }
         public float fixedHeight { get; set; }
-        public GUIStyleState normal { get; set; } = new GUIStyleState();
+        public GUIStyleState normal { get; } = new GUIStyleState();
         public RectOffset padding { get; set; } = new RectOffset();
-        public RectOffset margin { get; set; } = new RectOffset();
     }
 
     public sealed class GUISkin : Object
     {
         public Font font { get; set; }
-        public GUIStyle label { get; set; } = new GUIStyle();
-        public GUIStyle button { get; set; } = new GUIStyle();
-        public GUIStyle textField { get; set; } = new GUIStyle();
-        public GUIStyle toggle { get; set; } = new GUIStyle();
-        public GUIStyle window { get; set; } = new GUIStyle();
-        public GUIStyle verticalScrollbar { get; set; } = new GUIStyle();
-        public GUIStyle verticalScrollbarThumb { get; set; } = new GUIStyle();
+        public GUIStyle label { get; } = new GUIStyle();
+        public GUIStyle button { get; } = new GUIStyle();
+        public GUIStyle textField { get; } = new GUIStyle();
+        public GUIStyle toggle { get; } = new GUIStyle();
+        public GUIStyle window { get; } = new GUIStyle();
+        public GUIStyle verticalScrollbar { get; } = new GUIStyle();
+        public GUIStyle verticalScrollbarThumb { get; } = new GUIStyle();
     }
 
     public class GUIContent
     {
-        public GUIContent() { }
         public GUIContent(string text) { this.text = text; }
         public GUIContent(string text, Texture image) { this.text = text; this.image = image; }
 
-        public string text { get; set; } = "";
-        public Texture image { get; set; }
+        public string text { get; }
+        public Texture image { get; }
     }
 
     public sealed class GUILayoutOption
@@ -112,22 +84,14 @@ namespace UnityEngine
         public static GUISkin skin { get { return skinInUse; } set { skinInUse = value ?? Gui.defaultSkin; } }
         public static Color color { get; set; } = Color.white;
         public static bool enabled { get; set; } = true;
-        public static int depth { get; set; }
 
         public static void Label(Rect position, string text) => Gui.Label(text);
         public static void Label(Rect position, string text, GUIStyle style) => Gui.Label(text);
         public static void Label(Rect position, GUIContent content, GUIStyle style) => Gui.Label(Gui.Shown(content));
         public static void Label(Rect position, Texture image, GUIStyle style) => Gui.Label(Gui.Name(image));
-        public static void Box(Rect position, string text) => Gui.Label(text);
-        public static void Box(Rect position, string text, GUIStyle style) => Gui.Label(text);
         public static void DrawTexture(Rect position, Texture image) { }
 
         public static bool Button(Rect position, string text) => Gui.Button(text);
-        public static bool Button(Rect position, Texture image) => Gui.Button(Gui.Name(image));
-        public static bool Button(Rect position, GUIContent content) => Gui.Button(Gui.Name(content));
-        public static bool Button(Rect position, string text, GUIStyle style) => Gui.Button(text);
-        public static bool Button(Rect position, Texture image, GUIStyle style) => Gui.Button(Gui.Name(image));
-        public static bool Button(Rect position, GUIContent content, GUIStyle style) => Gui.Button(Gui.Name(content));
 
         public static Rect Window(int id, Rect clientRect, WindowFunction func, string text)
         {
@@ -135,8 +99,6 @@ namespace UnityEngine
             func(id);
             return clientRect;
         }
-
-        public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style) => Window(id, clientRect, func, text);
     }
 
     public class GUILayout
@@ -146,8 +108,6 @@ namespace UnityEngine
         public static void Label(GUIContent content, params GUILayoutOption[] options) => Gui.Label(Gui.Shown(content));
         public static void Label(GUIContent content, GUIStyle style, params GUILayoutOption[] options) => Gui.Label(Gui.Shown(content));
         public static void Label(Texture image, GUIStyle style, params GUILayoutOption[] options) => Gui.Label(Gui.Name(image));
-        public static void Box(string text, params GUILayoutOption[] options) => Gui.Label(text);
-        public static void Box(string text, GUIStyle style, params GUILayoutOption[] options) => Gui.Label(text);
 
         public static bool Button(string text, params GUILayoutOption[] options) => Gui.Button(text);
         public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) => Gui.Button(text);
@@ -164,23 +124,11 @@ namespace UnityEngine
         public static void FlexibleSpace() { }
         public static void BeginHorizontal(params GUILayoutOption[] options) => Gui.Open(true);
         public static void EndHorizontal() => Gui.Close();
-        public static void BeginVertical(params GUILayoutOption[] options) => Gui.Open(false);
-        public static void EndVertical() => Gui.Close();
         public static void BeginArea(Rect screenRect) => Gui.Open(false);
         public static void EndArea() => Gui.Close();
 
-        public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options)
-        {
-            Gui.Open(false);
-            return scrollPosition;
-        }
-
-        public static void EndScrollView() => Gui.Close();
-
         public static GUILayoutOption Width(float width) => new GUILayoutOption();
         public static GUILayoutOption Height(float height) => new GUILayoutOption();
-        public static GUILayoutOption ExpandWidth(bool expand) => new GUILayoutOption();
-        public static GUILayoutOption ExpandHeight(bool expand) => new GUILayoutOption();
     }
 
     // The text screen: each OnGUI pass draws lines; input aimed at controls of the last screen is taken by
@@ -227,7 +175,6 @@ namespace UnityEngine
             GUI.skin = null;
             GUI.color = Color.white;
             GUI.enabled = true;
-            GUI.depth = 0;
         }
 
         internal static void Begin()

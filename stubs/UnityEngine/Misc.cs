@@ -18,7 +18,7 @@ namespace UnityEngine
 
         public static float time => (float)now;
         public static float deltaTime => Engine.Step * timeScale;
-        public static float fixedDeltaTime { get; set; } = Engine.Step;
+        public static float fixedDeltaTime => Engine.Step;
         public static float fixedTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static float realtimeSinceStartup => (float)real;
@@ -28,7 +28,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             now = real = levelStart = 0;
-            fixedDeltaTime = Engine.Step;
             fixedTime = 0;
             timeScale = 1f;
             frameCount = 0;
@@ -65,12 +64,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
-        Return = 13,
-        Escape = 27,
-        Space = 32
+        Escape = 27
     }
 
     public struct Touch
@@ -87,9 +81,7 @@ namespace UnityEngine
         internal static Vector2 touchPosition;
 
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKey(KeyCode key) => down.Contains(key);
         public static bool GetMouseButton(int button) => button == 0 && touching;
-        public static Vector3 mousePosition => touchPosition;
         public static int touchCount => touching ? 1 : 0;
         public static Touch[] touches => touching ? new[] { new Touch(touchPosition) } : new Touch[0];
 
@@ -131,8 +123,6 @@ namespace UnityEngine
 
         internal static void Reset() => loaded.Clear();
 
-        public static Object Load(string path) => Load(path, typeof(Object));
-
         public static Object Load(string path, Type systemTypeInstance)
         {
             if (!loaded.TryGetValue((path, systemTypeInstance), out var asset) || asset == null)
@@ -145,7 +135,6 @@ namespace UnityEngine
             string file = Path.Combine(Engine.ResourcesPath, path), name = Path.GetFileName(path);
             if (type == typeof(GameObject)) return File.Exists(file + ".prefab") ? Prefab(name, File.ReadAllLines(file + ".prefab")) : null;
             if (type == typeof(TextAsset)) return File.Exists(file + ".txt") ? new TextAsset(File.ReadAllText(file + ".txt")) { name = name } : null;
-            if (type == typeof(Object)) return Make(path, typeof(GameObject)) ?? Make(path, typeof(TextAsset));
             if (type == typeof(Texture)) type = typeof(Texture2D);
             if (!typeof(Texture).IsAssignableFrom(type) && type != typeof(Font) && type != typeof(AudioClip)) return null;
             var placeholder = (Object)Activator.CreateInstance(type);
@@ -230,25 +219,9 @@ namespace UnityEngine
 
         internal static void Reload() => values = null;
 
-        public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
+        public static string GetString(string key) => Values.TryGetValue(key, out var v) && v is string s ? s : "";
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value ?? "");
-
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
 
         static void Set(string key, object value)
         {
@@ -294,7 +267,6 @@ namespace UnityEngine
 
         public bool isDone => request.IsCompleted;
         public string text => request.IsCompletedSuccessfully ? request.Result : "";
-        public string error => request.IsFaulted ? request.Exception.GetBaseException().Message : null;
 
         static async Task<string> Get(string url)
         {
@@ -314,11 +286,7 @@ namespace UnityEngine
 
     public enum SystemLanguage
     {
-        English,
-        French,
-        German,
-        Russian,
-        Spanish
+        English
     }
 
     public enum NetworkReachability
@@ -331,8 +299,6 @@ namespace UnityEngine
     {
         public static SystemLanguage systemLanguage => SystemLanguage.English;
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static string loadedLevelName { get; internal set; } = "";
-        public static string persistentDataPath => Engine.DataPath;
 
         public static void LoadLevel(string name)
         {
@@ -343,7 +309,6 @@ namespace UnityEngine
         public static bool CanStreamedLevelBeLoaded(string levelName) => levelName != null && Engine.Scenes.ContainsKey(levelName);
         public static float GetStreamProgressForLevel(string levelName) => CanStreamedLevelBeLoaded(levelName) ? 1f : 0f;
         public static void OpenURL(string url) => Engine.Print("OpenURL " + url);
-        public static void Quit() => Engine.Print("Quit");
     }
 
     public sealed class Handheld
@@ -354,8 +319,6 @@ namespace UnityEngine
     public sealed class Debug
     {
         public static void Log(object message) => Engine.Print(Text(message));
-        public static void LogWarning(object message) => Engine.Print("Warning: " + Text(message));
-        public static void LogError(object message) => Engine.Print("Error: " + Text(message));
 
         static string Text(object message) => message == null ? "Null" : message.ToString();
     }
@@ -388,7 +351,6 @@ namespace UnityEngine
         {
             public bool authenticated { get; private set; }
             public string userName => authenticated ? "Player" : "";
-            public string id => authenticated ? "1" : "0";
 
             public void Authenticate(Action<bool> callback)
             {
@@ -405,9 +367,7 @@ namespace UnityEngine.SocialPlatforms
     public interface ILocalUser
     {
         void Authenticate(Action<bool> callback);
-        bool authenticated { get; }
         string userName { get; }
-        string id { get; }
     }
 }
 

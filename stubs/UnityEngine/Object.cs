@@ -129,7 +129,6 @@ namespace UnityEngine
         internal readonly bool inScene;
         internal bool active = true, keep;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
 
         internal GameObject(string name, bool inScene)
@@ -142,7 +141,6 @@ namespace UnityEngine
 
         public Transform transform { get; }
         public string tag { get; set; } = "Untagged";
-        public bool activeSelf => active;
         internal bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         internal bool live => inScene && !destroyed && activeInHierarchy;
 
@@ -207,24 +205,17 @@ namespace UnityEngine
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public Component GetComponent(Type type) => owner.GetComponent(type);
         public T[] GetComponents<T>() => owner.GetComponents<T>();
         public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
-        public void SendMessage(string methodName) => owner.SendMessage(methodName);
         public void SendMessage(string methodName, object value) => owner.SendMessage(methodName, value);
     }
 
-    public class Behaviour : Component
-    {
-        public bool enabled { get; set; } = true;
-    }
+    public class Behaviour : Component { }
 
     public class MonoBehaviour : Behaviour
     {
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time);
-        public void CancelInvoke() => Engine.invokes.RemoveAll(i => ReferenceEquals(i.owner, this));
-        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.method.Name == methodName);
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
     }
 
@@ -236,8 +227,6 @@ namespace UnityEngine
 
         public Vector3 position { get; set; }
         public Quaternion rotation { get; set; } = Quaternion.identity;
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
 
         public Transform parent
         {
@@ -261,8 +250,6 @@ namespace UnityEngine
     public sealed class Rigidbody2D : Component
     {
         public Vector2 velocity { get; set; }
-        public float mass { get; set; } = 1f;
-        public float gravityScale { get; set; } = 1f;
 
         public Vector2 position
         {
@@ -270,15 +257,11 @@ namespace UnityEngine
             set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
         }
 
-        public float rotation
-        {
-            get { return transform.rotation.zDegrees; }
-            set { transform.rotation = Quaternion.Euler(new Vector3(0, 0, value)); }
-        }
+        public float rotation => transform.rotation.zDegrees;
 
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
-            velocity += force / mass * (mode == ForceMode2D.Impulse ? 1f : Time.fixedDeltaTime);
+            velocity += force * (mode == ForceMode2D.Impulse ? 1f : Time.fixedDeltaTime);
         }
     }
 
@@ -317,7 +300,7 @@ namespace UnityEngine
     {
         static readonly HashSet<(Collider2D, Collider2D)> ignored = new HashSet<(Collider2D, Collider2D)>();
 
-        public static void IgnoreCollision(Collider2D collider1, Collider2D collider2, bool ignore = true)
+        public static void IgnoreCollision(Collider2D collider1, Collider2D collider2, bool ignore)
         {
             if (ignore)
             {
@@ -339,7 +322,7 @@ namespace UnityEngine
     {
         public int pixelWidth => Screen.width;
         public int pixelHeight => Screen.height;
-        public float orthographicSize { get; set; } = 5f;
+        public float orthographicSize { get; } = 5f;
     }
 
     public class Material : Object
@@ -353,7 +336,7 @@ namespace UnityEngine
     {
         Material own;
 
-        public Material material { get { return own ?? (own = new Material()); } set { own = value; } }
+        public Material material => own ?? (own = new Material());
     }
 
     public sealed class SpriteRenderer : Renderer { }
