@@ -1,4 +1,4 @@
-// Stand-in for Google Play Games real-time invitations and messages between the two signed-in players, through stubs/Server.
+// Stand-in for Google Play Games real-time invitations between the two signed-in players, through stubs/Server.
 using System;
 using System.Text.Json.Nodes;
 using GooglePlayGames.BasicApi.Multiplayer;
