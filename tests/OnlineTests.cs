@@ -178,6 +178,13 @@ public class OnlineTests
 				Engine.Hit("PowerBall(Clone)", "1/Body");
 				Until(() => bob.Screen.Contains("life: Bob 90/100 Ann 90/100"));
 				Assert.Equal(90, GameController.Instance.Player.Life);
+
+				// The special power-up, touched on the host, recharges the other player's special there.
+				Until(() => bob.Screen.Contains("[Energy ball] (disabled)"));
+				PhotonNetwork.Instantiate("PowerUps/PowerUpSpecial", Vector3.zero, Quaternion.identity, 0);
+				Until(() => GameObject.Find("PowerUpSpecial(Clone)") != null);
+				Engine.Hit("PowerUpSpecial(Clone)", "2/Body");
+				Until(() => bob.Screen.Contains("[Energy ball]\n"));
 			}
 		} finally {
 			PreferencesManager.Conf.RoomCreateLimit = 300;

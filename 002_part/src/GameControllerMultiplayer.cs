@@ -653,7 +653,7 @@ public class GameControllerMultiplayer : GameController
             {
                 if (int.Parse(go.tag) != player.PlayerId)
                 {
-                    photonView.RPC("RPCSetHeavy", PhotonTargets.All, int.Parse(go.tag));
+                    photonView.RPC("RPCSetHeavy", PhotonTargets.Others, int.Parse(go.tag));
                 }
             }
             if (IsPlayerOfClient(player))
@@ -667,7 +667,7 @@ public class GameControllerMultiplayer : GameController
         }
         else
         {
-            photonView.RPC("RPCSetHeavy", PhotonTargets.All, player.PlayerId);
+            photonView.RPC("RPCSetHeavy", PhotonTargets.Others, player.PlayerId);
             if (IsPlayerOfClient(player))
             {
                 soundScript.PlayPowerUpRedSound();
@@ -689,14 +689,14 @@ public class GameControllerMultiplayer : GameController
             {
                 if (int.Parse(go.tag) != player.PlayerId)
                 {
-                    photonView.RPC("RPCSetFlexible", PhotonTargets.All, int.Parse(go.tag));
+                    photonView.RPC("RPCSetFlexible", PhotonTargets.Others, int.Parse(go.tag));
                 }
             }
 
         }
         else
         {
-            photonView.RPC("RPCSetFlexible", PhotonTargets.All, player.PlayerId);
+            photonView.RPC("RPCSetFlexible", PhotonTargets.Others, player.PlayerId);
         }
     }
 
@@ -767,19 +767,19 @@ public class GameControllerMultiplayer : GameController
 
     public override void AttackUpgrade(GLPlayer p)
     {
-        photonView.RPC("RPCAttackUpgrade", PhotonTargets.All, p.PlayerId);
+        photonView.RPC("RPCAttackUpgrade", PhotonTargets.Others, p.PlayerId);
 
     }
 
     public override void DefenseUpgrade(GLPlayer p)
     {
-        photonView.RPC("RPCDefenseUpgrade", PhotonTargets.All, p.PlayerId);
+        photonView.RPC("RPCDefenseUpgrade", PhotonTargets.Others, p.PlayerId);
 
     }
 
     public override void KickUpgrade(GLPlayer p)
     {
-        photonView.RPC("RPCKickUpgrade", PhotonTargets.All, p.PlayerId);
+        photonView.RPC("RPCKickUpgrade", PhotonTargets.Others, p.PlayerId);
 
     }
 
@@ -791,14 +791,14 @@ public class GameControllerMultiplayer : GameController
             {
                 if (int.Parse(go.tag) != player.PlayerId)
                 {
-                    photonView.RPC("RPCSetSwitchedControl", PhotonTargets.All, int.Parse(go.tag));
+                    photonView.RPC("RPCSetSwitchedControl", PhotonTargets.Others, int.Parse(go.tag));
                 }
             }
 
         }
         else
         {
-            photonView.RPC("RPCSetSwitchedControl", PhotonTargets.All, player.PlayerId);
+            photonView.RPC("RPCSetSwitchedControl", PhotonTargets.Others, player.PlayerId);
         }
     }
 
@@ -1042,7 +1042,7 @@ public class GameControllerMultiplayer : GameController
 
     public override void RecoverLife(GLPlayer player)
     {
-        if (IsGameServer())
+        if (IsPlayerOfClient(player))
         {
             player.Life = Mathf.Min(player.Life + 0.2f * player.LifeFull, player.LifeFull);
             GameObject go = null;

@@ -4,16 +4,29 @@ using UnityEngine;
 /// The pickup on every power-up prefab: the fighter that touches it gets what the prefab's name
 /// says, through the controller, and the power-up is gone.
 /// </summary>
-public class PowerUpScript : MonoBehaviour {
+public class PowerUpScript : Photon.MonoBehaviour {
 
-	// Pickups are decided on the game server, like hits.
+	private bool picked = false;
+
+	// A contact is reported on one device, so the pickup is run on every device, as each device's
+	// own physics would report it; the controller's methods then act where the player is.
 	void OnCollisionEnter2D(Collision2D collision) {
-		GameController controller = GameController.Instance;
-		GLPlayer p = null;
 		int id;
-		if (!controller.IsGameServer() || !int.TryParse(collision.collider.tag, out id) || !controller.Players.TryGetValue(id, out p)) {
-			return;
+		if (!picked && int.TryParse(collision.collider.tag, out id) && GameController.Instance.Players.ContainsKey(id)) {
+			photonView.RPC("RPCPowerUpPicked", PhotonTargets.All, id);
+			if (GameController.Instance.Multiplayer) {
+				PhotonNetwork.Destroy(gameObject);
+			} else {
+				Destroy(gameObject);
+			}
 		}
+	}
+
+	[PunRPC]
+	void RPCPowerUpPicked(int id) {
+		GameController controller = GameController.Instance;
+		GLPlayer p = controller.Players[id];
+		picked = true;
 		switch (name.Replace("(Clone)", "")) {
 		case "PowerUpRecovery":
 			controller.RecoverLife(p);
@@ -58,19 +71,16 @@ public class PowerUpScript : MonoBehaviour {
 			controller.KickUpgrade(p);
 			break;
 		default:
-			// PowerUpSkull1 to PowerUpSkull3 take 10% to 30% of full life.
-			int skull = int.Parse(name.Substring("PowerUpSkull".Length, 1));
-			p.Life = Mathf.Max(p.Life - 0.1f * skull * p.LifeFull, 0);
-			controller.UpdatePlayerLife(id, p.Life);
-			if (p.Life <= 0) {
-				controller.GameFinished(id);
+			// PowerUpSkull1 to PowerUpSkull3 take 10% to 30% of full life, on the game server like hits.
+			if (controller.IsGameServer()) {
+				int skull = int.Parse(name.Substring("PowerUpSkull".Length, 1));
+				p.Life = Mathf.Max(p.Life - 0.1f * skull * p.LifeFull, 0);
+				controller.UpdatePlayerLife(id, p.Life);
+				if (p.Life <= 0) {
+					controller.GameFinished(id);
+				}
 			}
 			break;
-		}
-		if (controller.Multiplayer) {
-			PhotonNetwork.Destroy(gameObject);
-		} else {
-			Destroy(gameObject);
 		}
 	}
 }
