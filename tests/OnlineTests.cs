@@ -167,7 +167,7 @@ public class OnlineTests
 				Until(() => GameObject.Find("PowerUpAttack(Clone)") != null);
 				Engine.Hit("PowerUpAttack(Clone)", "2/Body");
 				Until(() => bob.Screen.Contains("+ 1 Strength"));
-				Assert.Equal(1, GameController.Instance.Players[2].HitLvlPowerUp);
+				Until(() => GameController.Instance.Players[2].HitLvlPowerUp == 1);
 
 				TestGame.Click("Energy ball");
 				Engine.Hit("PowerBall(Clone)", "2/Body");
