@@ -265,8 +265,15 @@ namespace UnityEngine
             return item.selected;
         }
 
-        internal static void Click(string text) =>
-            Aim(shown.Where(i => (i.kind == "button" || i.kind == "toggle") && Same(i.text, text)).OrderBy(i => i.text != text), text, null);
+        // A control whose text only begins with the given one is taken when none has that text,
+        // e.g. "Ready" for "Ready (9)".
+        internal static void Click(string text)
+        {
+            var controls = shown.Where(i => i.kind == "button" || i.kind == "toggle");
+            var found = controls.Where(i => Same(i.text, text));
+            if (!found.Any()) found = controls.Where(i => i.text.Trim().StartsWith(text.Trim(), StringComparison.OrdinalIgnoreCase));
+            Aim(found.OrderBy(i => i.text != text), text, null);
+        }
 
         internal static void Type(string text) => Aim(shown.Where(i => i.kind == "field"), "text field", text);
 
