@@ -93,7 +93,11 @@ public class RagdollScript : MonoBehaviour {
 		body.AddForce(direction * PULL_FORCE);
 	}
 
+	// On the online fighter OpponentScript shows the power-up info itself.
 	void OnGUI() {
+		if (GetComponent<OpponentScript>() != null) {
+			return;
+		}
 		GUI.Label(new Rect(Screen.width / 2 - 80 * ratio, 60 * ratio, 160 * ratio, 24 * ratio), powerUpInfo, Styles.Instance.powerUpStyle);
 	}
 
