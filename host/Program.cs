@@ -24,7 +24,8 @@ public static class Program
 		}) { IsBackground = true }.Start();
 
 		string shown = null;
-		float waiting = 0f;
+		// The first command waits for the first screen.
+		float waiting = 0.2f;
 		while (true) {
 			string command;
 			if (waiting <= 0f && commands.TryTake(out command)) {
