@@ -192,9 +192,13 @@ namespace UnityEngine
             return go;
         }
 
+        static string lastPrinted;
+
+        // The console collapses a line repeated at once, as Unity's console can; Log gets every one.
         internal static void Print(string line)
         {
-            Console.WriteLine(line);
+            if (line != lastPrinted) Console.WriteLine(line);
+            lastPrinted = line;
             Log?.Invoke(line);
         }
 
