@@ -28,7 +28,7 @@ public class OfferTests : IDisposable
 	static void AfterMatch(int code, string offer)
 	{
 		TestGame.GameServers(offer);
-		ScreenManager.LoadLevel("Menu", code);
+		TestGame.ReturnFromMatch(code);
 	}
 
 	void Watch(string caption, string type, bool watch)
@@ -94,8 +94,7 @@ public class OfferTests : IDisposable
 			progress.gamesReports = new GameReport[] { new GameReport() };
 			PreferencesManager.SaveMultiplayerTournamentProgress(progress);
 		}
-		TestGame.GameServers("3");
-		ScreenManager.LoadLevel("Menu", 5);
+		AfterMatch(5, "3");
 		TestGame.Until(() => Engine.Text.Contains("== Reset match =="));
 		Engine.Click("Watch");
 		TestGame.Until(() => PreferencesManager.LoadMultiplayerOverallTournamentProgress().gamesLost == 0);
