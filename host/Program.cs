@@ -2,6 +2,7 @@
 // prints the text screen whenever it changes.
 using System;
 using System.Collections.Concurrent;
+using System.Diagnostics;
 using System.Globalization;
 using System.Threading;
 using UnityEngine;
@@ -26,6 +27,10 @@ public static class Program
 		string shown = null;
 		// The first command waits for the first screen.
 		float waiting = 0.2f;
+		// Frames are paced against the clock, as Unity's game time follows it: a frame sleeps only what
+		// is left of its step, and a late one lets the next run at once.
+		Stopwatch clock = Stopwatch.StartNew();
+		double next = 0;
 		while (true) {
 			string command;
 			if (waiting <= 0f && commands.TryTake(out command)) {
@@ -45,7 +50,11 @@ public static class Program
 				Console.WriteLine(shown);
 				Console.WriteLine("----------------");
 			}
-			Thread.Sleep((int)(Step * 1000));
+			next += Step;
+			double ahead = next - clock.Elapsed.TotalSeconds;
+			if (ahead > 0) {
+				Thread.Sleep(TimeSpan.FromSeconds(ahead));
+			}
 		}
 	}
 

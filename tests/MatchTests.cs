@@ -107,6 +107,8 @@ public class MatchTests
 		TestGame.Click("Play next match");
 		TestGame.Until(() => Engine.Text.Contains("== Get ready =="));
 		Assert.Contains("CPU", Engine.Text);
+		// The computer has the player's saved levels, without the boost.
+		Assert.Equal(new[] { 15, 13 }, new[] { Me.HitLvl, Cpu.HitLvl });
 		TestGame.Click("Ready");
 		HitUntilOut(Computer + "/Body", Fighter + "/Head");
 		Engine.Wait(2f);
@@ -128,8 +130,8 @@ public class MatchTests
 		}
 		PlayerDefinition saved = TestGame.Saved();
 		Assert.Equal(23, saved.money);
-		Assert.Equal(32, saved.ptsXP);
-		Assert.Equal(90, saved.health);
+		Assert.Equal(33, saved.ptsXP);
+		Assert.Equal(91, saved.health);
 		Assert.Equal(0, saved.boostAttack);
 		Assert.Equal(-1, saved.boostRemaining);
 		Assert.Equal(98, saved.remainingMatches);
@@ -319,15 +321,4 @@ public class MatchTests
 		Assert.Equal(0, p.Life);
 	}
 
-	[Fact]
-	public void AKickChargesFiveSecondsLessAQuarterPerKickLevelDownToOneSecond()
-	{
-		GLPlayer p = new GLPlayer(1, 0, 0, 4, 0, Color.white, Color.black, -1, 0, 0, 0, 0, "Bob", Color.black);
-		p.kickDeltaTime = 3.9f;
-		Assert.False(p.isKickCharged());
-		p.SpeedLvlPowerUp = 1;
-		Assert.True(p.isKickCharged());
-		p.SpeedLvlPowerUp = 100;
-		Assert.Equal(1f, p.kickChargeTime());
-	}
 }

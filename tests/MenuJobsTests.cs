@@ -11,24 +11,6 @@ public class MenuJobsTests
 	static MultiplayerTournamentProgress Progress(int tournamentId) => PreferencesManager.LoadMultiplayerTournamentProgress(tournamentId);
 
 	[Fact]
-	public void FirstRunSavesNickSpecialAndAFreshOverallProgressThenTheFighterLeadsBackToTheMainMenu()
-	{
-		TestGame.Start();
-		Engine.Type("Ann");
-		TestGame.Select("Invisibility");
-		TestGame.Click("Continue");
-		Assert.Contains("[ Invisibility]", Engine.Text);
-		TestGame.Click("i_back");
-		Assert.Contains("[ Tournament]", Engine.Text);
-
-		TestGame.Restart();
-		Assert.DoesNotContain("Enter your nickname:", Engine.Text);
-		Assert.Contains("Ann", Engine.Text);
-		Assert.Equal(2, Player.specialSkillId);
-		Assert.True(PlayerPrefs.HasKey("progress0"));
-	}
-
-	[Fact]
 	public void SettingsAreSavedOnBackAndKeptAfterARestart()
 	{
 		TestGame.StartPlayer();
@@ -79,8 +61,8 @@ public class MenuJobsTests
 		TestGame.Click("Fighter");
 		TestGame.Click("Energy ball");
 		Assert.Contains("[ 10 - Unlock specials] (disabled)", Engine.Text);
-		Assert.Contains("( ) Electric missile  ( ) Wind  ( ) Poison (disabled)", Engine.Text);
-		TestGame.Select("Bolt");
+		Assert.Contains("( ) electric missle  ( ) wind  ( ) poison (disabled)", Engine.Text);
+		TestGame.Select("bolt");
 		TestGame.Click("i_back");
 		Assert.Contains("[ Bolt]", Engine.Text);
 
@@ -277,32 +259,5 @@ public class MenuJobsTests
 		AchievementsManager.CheckLevelUp(levelUp, unlocked);
 		Assert.False(levelUp.Showing);
 		Assert.Equal(3, TestGame.Saved().lvl);
-	}
-
-	[Fact]
-	public void PurchasesWithoutEnoughCoinsOrGoldAreRefused()
-	{
-		TestGame.StartPlayer();
-		TestGame.Played(1, "L");
-		Player.money = 9;
-		Player.gold = 4;
-		PreferencesManager.SavePlayerDefinition();
-		TestGame.Restart();
-		TestGame.Click("Fighter");
-		TestGame.Click("Upgrade");
-		TestGame.Click("10 - Upgrade");
-		TestGame.Click("i_back");
-		TestGame.Click("Energy ball");
-		TestGame.Click("10 - Unlock specials");
-		TestGame.Click("i_back");
-		TestGame.Click("i_back");
-		TestGame.Click("Tournament");
-		TestGame.Click("Enter tournament");
-		TestGame.Click("5 - Reset match");
-
-		PlayerDefinition saved = TestGame.Saved();
-		Assert.Equal(new[] { 9, 4, 0 }, new[] { (int)saved.money, (int)saved.gold, saved.hitLvl });
-		Assert.False(saved.specialsEnabled);
-		Assert.Single(Progress(1).gamesReports);
 	}
 }

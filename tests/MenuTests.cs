@@ -4,20 +4,29 @@ using Xunit;
 public class MenuTests
 {
 	[Fact]
-	public void MenuSceneStartsWithTheProfileThenShowsTheMainMenuWithTheStatusBar()
+	public void FirstRunSavesTheProfileThenTheFighterLeadsBackToTheMainMenuWithTheStatusBar()
 	{
 		TestGame.Start();
 		Assert.Contains("Enter your nickname:", Engine.Text);
-
-		TestGame.StartPlayer("Bob");
+		Engine.Type("Ann");
+		TestGame.Select("Invisibility");
+		TestGame.Click("Continue");
+		Assert.Contains("[ Invisibility]", Engine.Text);
+		TestGame.Click("i_back");
 		string screen = Engine.Text;
 		Assert.Contains("[ Tournament]", screen);
-		Assert.Contains("Bob", screen);
+		Assert.Contains("Ann", screen);
 		Assert.Contains("i_levels Level 0", screen);
 		Assert.Contains("i_xp 0/50", screen);
 		Assert.Contains("i_health 100%", screen);
 		Assert.Contains("i_coins 20", screen);
 		Assert.Contains("i_coins_gold 2", screen);
+
+		TestGame.Restart();
+		Assert.DoesNotContain("Enter your nickname:", Engine.Text);
+		Assert.Contains("Ann", Engine.Text);
+		Assert.Equal(2, PreferencesManager.PlayerDefinition.specialSkillId);
+		Assert.True(PlayerPrefs.HasKey("progress0"));
 	}
 
 	[Fact]

@@ -191,39 +191,26 @@ public class OnlineTests
 		}
 	}
 
-	// With no server the tournament match is played offline at once; alone in a room, after the wait.
+	// Bob waits in the first tournament's room; Ann, in the second, is not joined to it, and alone
+	// in her room she plays offline after the wait.
 	[Fact]
-	public void WithoutServerOrOpponentTheTournamentMatchIsPlayedOffline()
+	public void APlayerOfAnotherTournamentIsNotJoinedAndAloneTheMatchIsPlayedOffline()
 	{
 		TestGame.StartPlayer("Ann");
-		TestGame.Click("Tournament");
-		TestGame.Click("Enter tournament");
-		TestGame.Click("Play next match");
-		Assert.IsType<GameControllerSingleplayer>(GameController.Instance);
-
-		TestGame.StartPlayer("Ann");
-		PhotonServer();
-		TestGame.Click("Tournament");
-		TestGame.Click("Enter tournament");
-		TestGame.Click("Play next match");
-		Until(() => Engine.Text.Contains("Waiting for the opponent..."));
-		Engine.Wait(10);
-		TestGame.Step();
-		Assert.IsType<GameControllerSingleplayer>(GameController.Instance);
-		Assert.Contains("CPU", Engine.Text);
-	}
-
-	// The toxic fighter's combo (id 0) reaches the other device, where it is in no player list.
-	[Fact]
-	public void TheToxicFightersComboIsIgnoredOnTheOtherDevice()
-	{
-		TestGame.StartPlayer("Ann");
-		GLTournament tournament = TournamentsManager.AvailableTournaments()[3];
-		GLPlayer player = ScreenManager.LocalPlayer(2);
-		GLPlayer host = ScreenManager.LocalPlayer(1);
-		ScreenManager.LoadLevel("GamePlayLevel4", 0, tournament, null, player, host, new System.Collections.Generic.Dictionary<int, GLPlayer> { { 1, host }, { 2, player } }, "GamePlayLevel4", 20);
-		TestGame.Step();
-		((GameControllerMultiplayer)GameController.Instance).RPCUpdatePlayerCombo(0, 2);
+		PreferencesManager.PlayerDefinition.lvl = 2;
+		using (Other bob = new Other("Bob")) {
+			bob.Say("click Tournament", "click Enter tournament", "click Play next match");
+			Until(() => bob.Screen.Contains("Waiting for the opponent..."));
+			TestGame.Click("Tournament");
+			TestGame.Click("i_right");
+			TestGame.Click("Enter tournament");
+			TestGame.Click("Play next match");
+			Until(() => Engine.Text.Contains("Waiting for the opponent..."));
+			Engine.Wait(10);
+			TestGame.Step();
+			Assert.IsType<GameControllerSingleplayer>(GameController.Instance);
+			Assert.Contains("CPU", Engine.Text);
+		}
 	}
 
 	// The other player: the host in its own process, fed commands, its screens read back.

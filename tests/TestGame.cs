@@ -129,26 +129,13 @@ public static class TestGame
 		progress.tournamentPlayedTimes = Math.Max(1, progress.tournamentPlayedTimes);
 		foreach (char result in results) {
 			GameReport report = new GameReport { won = result == 'W', tournamentId = tournamentId, season = progress.tournamentPlayedTimes };
-			Count(progress, report);
-			Count(overall, report);
+			foreach (MultiplayerTournamentProgress p in new[] { progress, overall }) {
+				p.gamesReports = p.gamesReports.Append(report).ToArray();
+				p.CountGame(report.won);
+			}
 		}
 		PreferencesManager.SaveMultiplayerTournamentProgress(progress);
 		PreferencesManager.SaveMultiplayerTournamentProgress(overall);
 		return progress;
-	}
-
-	static void Count(MultiplayerTournamentProgress p, GameReport report)
-	{
-		p.gamesReports = p.gamesReports.Append(report).ToArray();
-		if (report.won) {
-			p.gamesWon++;
-			p.gamesWonInRow = p.lastGameWon ? p.gamesWonInRow + 1 : 1;
-		} else {
-			p.gamesLost++;
-			p.gamesLostInRow = p.lastGameWon ? 1 : p.gamesLostInRow + 1;
-		}
-		p.lastGameWon = report.won;
-		p.gamesPlayed++;
-		p.gamesPlayedFinished++;
 	}
 }

@@ -485,7 +485,7 @@ public class GameController : Photon.MonoBehaviour {
 	}
 
 	public float PlayingDelta {
-		get { return state == GameState.FINISHED ? report.duration : Time.time - playingStartTime; }
+		get { return state == GameState.FINISHED || state == GameState.DISCONNECTED ? report.duration : Time.time - playingStartTime; }
 	}
 
 	public float Damage {

@@ -11,6 +11,8 @@ public class LoadingScreenMultiplayerScript : Photon.MonoBehaviour
     public float waitingTime = 10f;
 
     private const string roomName = "StreetFightingRoom";
+    // The room property that random joins match on: the tournament's id.
+    private const string tournamentProperty = "tournament";
     private int gameVersion = 20;
 
     private string nextScreen;
@@ -31,7 +33,7 @@ public class LoadingScreenMultiplayerScript : Photon.MonoBehaviour
     {
         lang = new Lang(Resources.Load("lang", typeof(TextAsset)) as TextAsset, Application.systemLanguage.ToString());
         GUIControllerLoading.Instance.ShowLoadingText(lang.GetString("loading") + "...");
-        PhotonNetwork.JoinRandomRoom(roomName + tournament.TournamentId + "-");
+        PhotonNetwork.JoinRandomRoom(TournamentProperties(), (byte)tournament.Players);
     }
 
     void Update()
@@ -44,8 +46,13 @@ public class LoadingScreenMultiplayerScript : Photon.MonoBehaviour
 
     void OnPhotonRandomJoinFailed()
     {
-        RoomOptions roomOptions = new RoomOptions() { isVisible = true, isOpen = true, maxPlayers = (byte)tournament.Players };
+        RoomOptions roomOptions = new RoomOptions() { isVisible = true, isOpen = true, maxPlayers = (byte)tournament.Players, customRoomProperties = TournamentProperties(), customRoomPropertiesForLobby = new string[] { tournamentProperty } };
         PhotonNetwork.CreateRoom(roomName + tournament.TournamentId + "-" + System.Guid.NewGuid().ToString("N"), roomOptions, TypedLobby.Default);
+    }
+
+    private ExitGames.Client.Photon.Hashtable TournamentProperties()
+    {
+        return new ExitGames.Client.Photon.Hashtable() { { tournamentProperty, tournament.TournamentId } };
     }
 
     void OnJoinedRoom()

@@ -68,7 +68,7 @@ public static class ScreenManager {
 		def.remainingMatchesOld = def.remainingMatches;
 		def.dateOld = System.DateTime.Today.Date.ToShortDateString();
 		GLPlayer player = LocalPlayer(1);
-		LoadLevel(level, tournament.TournamentId, player, Players(player, player.HitLvl, player.DefenseLvl, player.SpeedLvl, player.SpecialLvl, tournament.TournamentId), level, tournament, args[1]);
+		LoadLevel(level, tournament.TournamentId, player, Players(player, def.hitLvl, def.defenseLvl, player.SpeedLvl, player.SpecialLvl, tournament.TournamentId), level, tournament, args[1]);
 	}
 
 	/// <summary>

@@ -19,8 +19,8 @@ public class SpecialAbilityScreen2 : MenuScreen
     /// are drawn disabled. The indices match skillsLabels, so skillId means the same ability in
     /// either layout.
     /// </summary>
-    private string[] skillsLabels1 = new string[] { Menu.Instance.Lang.GetString("energy_ball"), Menu.Instance.Lang.GetString("armor"), Menu.Instance.Lang.GetString("invisibility"), Menu.Instance.Lang.GetString("fire_punch"), Menu.Instance.Lang.GetString("big"), Menu.Instance.Lang.GetString("bolt") };
-    private string[] skillsLabels2 = new string[] { Menu.Instance.Lang.GetString("electric_missle"), Menu.Instance.Lang.GetString("wind"), Menu.Instance.Lang.GetString("poison") };
+    private string[] skillsLabels1 = new string[] { Menu.Instance.Lang.GetString("energy_ball"), Menu.Instance.Lang.GetString("armor"), Menu.Instance.Lang.GetString("invisibility"), Menu.Instance.Lang.GetString("fire_punch"), Menu.Instance.Lang.GetString("big"), "bolt" };
+    private string[] skillsLabels2 = new string[] { "electric missle", "wind", "poison" };
 
     public SpecialAbilityScreen2()
         : base()

@@ -42,10 +42,11 @@ public static class PhotonNetwork
         return EnterRoom("join", roomName, new RoomOptions());
     }
 
-    // Joins an open, visible, not full room whose name starts with roomNamePrefix; if there is none: OnPhotonRandomJoinFailed.
-    public static bool JoinRandomRoom(string roomNamePrefix)
+    // Joins an open, visible, not full room whose lobby properties hold these values and whose size is
+    // expectedMaxPlayers (0: any); if there is none: OnPhotonRandomJoinFailed.
+    public static bool JoinRandomRoom(ExitGames.Client.Photon.Hashtable expectedCustomRoomProperties, byte expectedMaxPlayers)
     {
-        return EnterRoom("random", roomNamePrefix, new RoomOptions());
+        return EnterRoom("random", null, new RoomOptions { maxPlayers = expectedMaxPlayers, customRoomProperties = expectedCustomRoomProperties, customRoomPropertiesForLobby = expectedCustomRoomProperties.Keys.Select(k => (string)k).ToArray() });
     }
 
     public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group)
@@ -108,7 +109,12 @@ public static class PhotonNetwork
             SendMonoMessage("OnFailedToConnectToPhoton");
             return false;
         }
-        link.Send(new JsonObject { ["op"] = request, ["room"] = roomName, ["max"] = roomOptions.maxPlayers, ["open"] = roomOptions.isOpen, ["visible"] = roomOptions.isVisible });
+        JsonObject properties = new JsonObject();
+        foreach (string key in roomOptions.customRoomPropertiesForLobby)
+        {
+            properties[key] = ServerLink.Encode(roomOptions.customRoomProperties[key]);
+        }
+        link.Send(new JsonObject { ["op"] = request, ["room"] = roomName, ["max"] = roomOptions.maxPlayers, ["open"] = roomOptions.isOpen, ["visible"] = roomOptions.isVisible, ["props"] = properties });
         return true;
     }
 

@@ -41,6 +41,9 @@ public class RoomOptions
     public bool isOpen = true;
     public bool isVisible = true;
     public byte maxPlayers;
+    public ExitGames.Client.Photon.Hashtable customRoomProperties = new ExitGames.Client.Photon.Hashtable();
+    // The keys of customRoomProperties that random joins can match on.
+    public string[] customRoomPropertiesForLobby = new string[0];
 }
 
 public class TypedLobby

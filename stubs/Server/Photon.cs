@@ -25,6 +25,8 @@ public static class Photon
 		public int MaxPlayers;
 		public bool IsOpen;
 		public bool IsVisible;
+		// The properties random joins match on.
+		public JsonObject Properties;
 		public int LastActor;
 		public List<Client> Players = new List<Client>();
 		// Network instantiations not destroyed yet, replayed to every later joiner.
@@ -124,15 +126,18 @@ public static class Photon
 	static void Enter(Client client, JsonObject message, string op)
 	{
 		string name = (string)message["room"];
+		JsonObject properties = message["props"].AsObject();
 		Room room;
 		if (op == "random") {
-			room = rooms.Values.FirstOrDefault(r => r.Name.StartsWith(name) && r.IsOpen && r.IsVisible && !Full(r));
+			int max = (int)message["max"];
+			room = rooms.Values.FirstOrDefault(r => r.IsOpen && r.IsVisible && !Full(r) && (max == 0 || r.MaxPlayers == max)
+				&& properties.All(p => r.Properties.ContainsKey(p.Key) && JsonNode.DeepEquals(r.Properties[p.Key], p.Value)));
 		} else {
 			rooms.TryGetValue(name, out room);
 		}
 		bool created = room == null && (op == "create" || op == "joinorcreate");
 		if (created) {
-			room = new Room { Name = name, MaxPlayers = (int)message["max"], IsOpen = (bool)message["open"], IsVisible = (bool)message["visible"] };
+			room = new Room { Name = name, MaxPlayers = (int)message["max"], IsOpen = (bool)message["open"], IsVisible = (bool)message["visible"], Properties = properties };
 		}
 		if (client.Room != null || room == null || op == "create" && !created || !room.IsOpen || Full(room)) {
 			Send(client, new JsonObject { ["op"] = "failed", ["request"] = op });

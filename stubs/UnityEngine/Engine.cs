@@ -75,7 +75,6 @@ namespace UnityEngine
                 LoadScene(scene);
             }
             Input.BeginFrame();
-            Network?.Invoke();
 
             foreach (var b in Behaviours())
                 if (!b.started && Alive(b))
@@ -83,6 +82,7 @@ namespace UnityEngine
                     b.started = true;
                     if (Lifecycle(b, "Start") is IEnumerator routine) StartCoroutine(b, routine);
                 }
+            Network?.Invoke();
             foreach (var b in Behaviours())
                 if (b.started && Alive(b)) Lifecycle(b, "Update");
 

@@ -190,28 +190,24 @@ namespace UnityEngine
         static int Rank(Type t) => t.Namespace == null ? 0 : t.Namespace == "UnityEngine" ? 1 : 2;
     }
 
-    // Kept in <DataPath>/playerprefs.txt, one "type<TAB>key<TAB>value" line per key, written on every change.
+    // Kept in <DataPath>/playerprefs.txt, one "key<TAB>value" line per key, written on every change.
     public sealed class PlayerPrefs
     {
-        static Dictionary<string, object> values;
+        static Dictionary<string, string> values;
 
         static string FilePath => Path.Combine(Engine.DataPath, "playerprefs.txt");
 
-        static Dictionary<string, object> Values
+        static Dictionary<string, string> Values
         {
             get
             {
                 if (values != null) return values;
-                values = new Dictionary<string, object>();
+                values = new Dictionary<string, string>();
                 if (!File.Exists(FilePath)) return values;
                 foreach (var line in File.ReadAllLines(FilePath))
                 {
                     var part = line.Split('\t');
-                    if (part.Length != 3) continue;
-                    string key = Unescape(part[1]), text = Unescape(part[2]);
-                    if (part[0] == "int") values[key] = int.Parse(text, CultureInfo.InvariantCulture);
-                    else if (part[0] == "float") values[key] = float.Parse(text, CultureInfo.InvariantCulture);
-                    else values[key] = text;
+                    if (part.Length == 2) values[Unescape(part[0])] = Unescape(part[1]);
                 }
                 return values;
             }
@@ -219,13 +215,12 @@ namespace UnityEngine
 
         internal static void Reload() => values = null;
 
-        public static string GetString(string key) => Values.TryGetValue(key, out var v) && v is string s ? s : "";
+        public static string GetString(string key) => Values.TryGetValue(key, out var v) ? v : "";
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void SetString(string key, string value) => Set(key, value ?? "");
 
-        static void Set(string key, object value)
+        public static void SetString(string key, string value)
         {
-            Values[key] = value;
+            Values[key] = value ?? "";
             Save();
         }
 
@@ -233,10 +228,7 @@ namespace UnityEngine
         {
             var text = new StringBuilder();
             foreach (var pair in Values)
-            {
-                string value = pair.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
-                text.Append(pair.Value is int ? "int" : pair.Value is float ? "float" : "string").Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(value)).Append('\n');
-            }
+                text.Append(Escape(pair.Key)).Append('\t').Append(Escape(pair.Value)).Append('\n');
             Directory.CreateDirectory(Engine.DataPath);
             File.WriteAllText(FilePath + ".tmp", text.ToString());
             File.Move(FilePath + ".tmp", FilePath, true);
