@@ -92,6 +92,10 @@ public class OnlineTests
 				Engine.Hit("1/Body", "2/Head");
 			}
 			Until(() => Engine.Text.Contains("== Lost ==") && bob.Screen.Contains("== Won =="));
+			// The match's length stays on the window once the connection is closed.
+			string duration = Engine.Text.Split("Duration\n")[1].Split('\n')[0];
+			Play(2);
+			Assert.Contains("Duration\n" + duration + "\n", Engine.Text);
 			TestGame.Click("Menu");
 			bob.Say("click Menu");
 			Until(() => bob.Screen.Contains("[Play next match]"));
