@@ -102,6 +102,28 @@ public class MenuJobsTests
 	}
 
 	[Fact]
+	public void TheGoldShopGivesNoGoldWhileTheMarketIsUnpaidAndThePacksGoldOncePaid()
+	{
+		TestGame.StartPlayer();
+		TestGame.Click("Tournament");
+		TestGame.Click("Enter tournament");
+		TestGame.Click("i_cart");
+		TestGame.Click("$0.99");
+		Assert.Contains("store: buy gold_10 (gold_10, 0.99): cancelled, not paid", TestGame.Log);
+		Assert.Equal(2, TestGame.Saved().gold);
+
+		Soomla.Store.StoreInventory.paying = true;
+		try {
+			TestGame.Click("$1.99");
+		} finally {
+			Soomla.Store.StoreInventory.paying = false;
+		}
+		Assert.Contains("i_coins_gold 32", Engine.Text);
+		Assert.Equal(32, TestGame.Saved().gold);
+		Assert.Contains("Analytics virtual_item item_id=gold_30, event=bought, category=gold, country=", TestGame.Log);
+	}
+
+	[Fact]
 	public void TournamentsPageLockEnterResetTheLostMatchShowHistoryAndSignIn()
 	{
 		TestGame.StartPlayer();
