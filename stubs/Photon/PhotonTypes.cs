@@ -41,7 +41,7 @@ public class RoomOptions
     public bool isOpen = true;
     public bool isVisible = true;
     public byte maxPlayers;
-    public ExitGames.Client.Photon.Hashtable customRoomProperties = new ExitGames.Client.Photon.Hashtable();
+    public ExitGames.Client.Photon.Hashtable customRoomProperties;
     // The keys of customRoomProperties that random joins can match on.
     public string[] customRoomPropertiesForLobby = new string[0];
 }

@@ -19,14 +19,10 @@ namespace Soomla.Store
 
     public abstract class VirtualItem
     {
-        public string Name;
-        public string Description;
         public string ItemId;
 
         protected VirtualItem(string name, string description, string itemId)
         {
-            Name = name;
-            Description = description;
             ItemId = itemId;
         }
     }
@@ -50,12 +46,8 @@ namespace Soomla.Store
         }
     }
 
-    public abstract class VirtualGood : PurchasableVirtualItem
+    public abstract class VirtualGood
     {
-        protected VirtualGood(string name, string description, string itemId, PurchaseType purchaseType)
-            : base(name, description, itemId, purchaseType)
-        {
-        }
     }
 
     public class VirtualCurrencyPack : PurchasableVirtualItem
@@ -98,11 +90,11 @@ namespace Soomla.Store
     public static class SoomlaStore
     {
         // The items for sale, read from the catalogue.
-        internal static PurchasableVirtualItem[] items = new PurchasableVirtualItem[0];
+        internal static VirtualCurrencyPack[] items = new VirtualCurrencyPack[0];
 
         public static bool Initialize(IStoreAssets storeAssets)
         {
-            items = storeAssets.GetCurrencyPacks().Concat<PurchasableVirtualItem>(storeAssets.GetGoods()).ToArray();
+            items = storeAssets.GetCurrencyPacks();
             Debug.Log("store: initialized with " + storeAssets.GetType().Name + " version " + storeAssets.GetVersion() + ", " + items.Length + " items");
             return true;
         }
