@@ -113,6 +113,10 @@ public class MatchTests
 		HitUntilOut(Computer + "/Body", Fighter + "/Head");
 		Engine.Wait(2f);
 		Assert.Contains("== Won ==", Engine.Text);
+		// The back key pauses no finished match, so quitting cannot count it a second time.
+		Engine.Key(KeyCode.Escape);
+		TestGame.Step();
+		Assert.DoesNotContain("== Pause ==", Engine.Text);
 		TestGame.Click("Menu");
 		Assert.Contains("Season 1", Engine.Text);
 
@@ -221,6 +225,11 @@ public class MatchTests
 			if (leaves[id] != null) {
 				Hit(leaves[id], Computer + "/Body");
 				Assert.Equal(id == 7 ? 100 : 90, Cpu.Life);
+			}
+			if (id == 7) {
+				// An untagged collider in the wind is no fighter and is left alone.
+				new GameObject("Ground").AddComponent<Collider2D>();
+				Hit(leaves[id], "Ground");
 			}
 			Assert.Equal(id == 1, Me.untouchable);
 			PickUp("Special");

@@ -46,11 +46,13 @@ public class OnlineTests
 		Until(() => Time.time >= end);
 	}
 
-	// Ann on the tournament page, then in her own room waiting; Bob joins it, so Ann is player 1.
-	static Other AnnWaitsThenBobJoins()
+	// Ann on the tournament page, then in her own room waiting; Bob, after the given commands, joins
+	// it, so Ann is player 1.
+	static Other AnnWaitsThenBobJoins(params string[] bobFirst)
 	{
 		TestGame.StartPlayer("Ann");
 		Other bob = new Other("Bob");
+		bob.Say(bobFirst);
 		bob.Say("click Tournament", "click Enter tournament");
 		TestGame.Click("Tournament");
 		TestGame.Click("Enter tournament");
@@ -159,13 +161,20 @@ public class OnlineTests
 	}
 
 	[Fact]
-	public void PowerUpsAndSpecialsReachBothSidesAndThePingShowsOverTheLimit()
+	public void TheJoystickPowerUpsAndSpecialsReachBothSidesAndThePingShowsOverTheLimit()
 	{
 		PreferencesManager.Conf.RoomCreateLimit = -1;
 		try {
-			using (Other bob = AnnWaitsThenBobJoins()) {
+			using (Other bob = AnnWaitsThenBobJoins("click i_settings", "select Joystick", "click i_back")) {
 				Assert.Contains("Ping: ", Engine.Text);
 				BothReady(bob);
+
+				// Bob's joystick pushed straight up moves his fighter up from where it stands.
+				Vector2 start = GameController.Instance.Players[2].Position;
+				bob.Say("touch 400 240", "touch 400 400");
+				Until(() => GameController.Instance.Players[2].Position.y > start.y + 1);
+				bob.Say("release");
+				Assert.Equal(start.x, GameController.Instance.Players[2].Position.x, 1);
 
 				PhotonNetwork.Instantiate("PowerUps/PowerUpAttack", Vector3.zero, Quaternion.identity, 0);
 				Until(() => GameObject.Find("PowerUpAttack(Clone)") != null);

@@ -286,8 +286,8 @@ public class GameControllerMultiplayer : GameController
         if (player.ControlEnabled)
         {
             playerGameObject.SendMessage("FireSpecialSkill");
+            photonView.RPC("RPCFireSpecialSkill", PhotonTargets.Others, player.PlayerId);
         }
-        photonView.RPC("RPCFireSpecialSkill", PhotonTargets.All, player.PlayerId);
     }
 
     public override void DefenseHit(Vector2 position)
@@ -385,7 +385,7 @@ public class GameControllerMultiplayer : GameController
             PreferencesManager.PlayerDefinition.ptsXP += xpPoints;
             PreferencesManager.SavePlayerDefinition();
 
-            if (report.won && progress != null)
+            if (report.won)
             {
                 InfinarioController.Instance.ReportWonOnlineGame(levelName, player.Level, player.HitLvl, player.DefenseLvl, player.SpecialLvl, player.SpeedLvl, player.SpecialSkillId,
                     opponent.Level, opponent.HitLvl, opponent.DefenseLvl, opponent.SpecialLvl, opponent.SpeedLvl, opponent.SpecialSkillId, player.LifeRatioRemaining, disconnected);
@@ -653,7 +653,7 @@ public class GameControllerMultiplayer : GameController
             {
                 if (int.Parse(go.tag) != player.PlayerId)
                 {
-                    photonView.RPC("RPCSetHeavy", PhotonTargets.Others, int.Parse(go.tag));
+                    photonView.RPC("RPCSetHeavy", PhotonTargets.All, int.Parse(go.tag));
                 }
             }
             if (IsPlayerOfClient(player))
@@ -667,7 +667,7 @@ public class GameControllerMultiplayer : GameController
         }
         else
         {
-            photonView.RPC("RPCSetHeavy", PhotonTargets.Others, player.PlayerId);
+            photonView.RPC("RPCSetHeavy", PhotonTargets.All, player.PlayerId);
             if (IsPlayerOfClient(player))
             {
                 soundScript.PlayPowerUpRedSound();
@@ -689,14 +689,14 @@ public class GameControllerMultiplayer : GameController
             {
                 if (int.Parse(go.tag) != player.PlayerId)
                 {
-                    photonView.RPC("RPCSetFlexible", PhotonTargets.Others, int.Parse(go.tag));
+                    photonView.RPC("RPCSetFlexible", PhotonTargets.All, int.Parse(go.tag));
                 }
             }
 
         }
         else
         {
-            photonView.RPC("RPCSetFlexible", PhotonTargets.Others, player.PlayerId);
+            photonView.RPC("RPCSetFlexible", PhotonTargets.All, player.PlayerId);
         }
     }
 

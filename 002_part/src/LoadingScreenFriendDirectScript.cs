@@ -179,7 +179,8 @@ public class LoadingScreenFriendDirectScript : Photon.MonoBehaviour
         }
         else
         {
-            PhotonNetwork.JoinRoom(roomId);
+            RoomOptions roomOptions = new RoomOptions() { isVisible = false, isOpen = true, maxPlayers = (byte)tournament.Players };
+            PhotonNetwork.JoinOrCreateRoom(roomId, roomOptions, TypedLobby.Default);
         }
     }
 
@@ -278,8 +279,10 @@ public class LoadingScreenFriendDirectScript : Photon.MonoBehaviour
             return;
         nextScreen = level;
         this.gameVersion = gameVersion;
-        // Once every player is known, later SetupFight calls can still change the level and
-        // version, but they add no one.
+        levelId = receivedLevelId;
+        tournament = TournamentsManager.AvailableTournaments()[levelId - 1];
+        // Once every player is known, later SetupFight calls can still change the level, version
+        // and tournament, but they add no one.
         if (players.Count == tournament.Players)
             return;
         try

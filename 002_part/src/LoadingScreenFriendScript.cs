@@ -98,12 +98,16 @@ public class LoadingScreenFriendScript : Photon.MonoBehaviour
             roomId = FriendConnectionManager.Instance.RoomId;
         }
         // Runs once per screen for the invitee: the creator's arcade and specials choices override
-        // the local ones.
+        // the local ones, and an id that came after Start, which had none to join, is joined here.
         if (roomId != null && !roomRequestJoined && !createdRoom)
         {
             roomRequestJoined = true;
             arcadeModeEnabled = FriendConnectionManager.Instance.ArcadeModeEnabled;
             specialSkillsEnabled = FriendConnectionManager.Instance.SpecialsEnabled;
+            if (ScreenManager.Args[1] == null)
+            {
+                PhotonNetwork.JoinRoom(roomId);
+            }
             Debug.Log("CONNECTED PHOTON");
         }
         if (state == LoadingState.LOADING && Application.GetStreamProgressForLevel(nextScreen) == 1f)
@@ -274,7 +278,10 @@ public class LoadingScreenFriendScript : Photon.MonoBehaviour
             return;
         nextScreen = level;
         this.gameVersion = gameVersion;
-        // With every player known, later calls still update the level and version but add no one.
+        levelId = receivedLevelId;
+        tournament = TournamentsManager.AvailableTournaments()[levelId - 1];
+        // With every player known, later calls still update the level, version and tournament but
+        // add no one.
         if (players.Count == tournament.Players)
             return;
         try

@@ -391,6 +391,7 @@ public abstract class MenuScreen {
 					if (playerDef.menuTutorialStage == 8 && reason == 7) {
 						playerDef.menuTutorialStage = 9;
 					}
+					PreferencesManager.SavePlayerDefinition();
 					
 					AdsManagerFyber.OFFER_TYPE offer = AdsManagerFyber.Instance.GetOfferTypeLostTournament(reason == 3);
 					MultiplayerTournamentProgress progress = Menu.Instance.OverallProgress;

@@ -220,8 +220,8 @@ public class OpponentScript : Photon.MonoBehaviour {
             // Calculate the direction from joystick pos to touch pos
             Vector2 direction = new Vector2(touchPosWorld.x - joystickPosXWorld, touchPosWorld.y - joystickPosYWorld).normalized * 50;
             // Move the target to the newcalculated position
-            targetx = direction.x - controllablePart.transform.position.x;
-            targety = direction.y - controllablePart.transform.position.y;
+            targetx = direction.x + controllablePart.transform.position.x;
+            targety = direction.y + controllablePart.transform.position.y;
 
             float angle = Mathf.Atan2(direction.y, direction.x);
             // Keeps the drawn thumb within 50 px of the joystick centre, scaled by ratio.

@@ -134,7 +134,7 @@ public class PhotonSynchronizePlayersSimple : Photon.MonoBehaviour
                 syncEndPosition[i] = pos3;
 
                 syncStartQuaternion[i] = part.transform.rotation;
-                syncEndQuaternion[i] = rot != 0 ? Quaternion.Euler(new Vector3(0, 0, rot)) : part.transform.rotation;
+                syncEndQuaternion[i] = Quaternion.Euler(new Vector3(0, 0, rot));
 
 
                 // Kept in radians for the Sin and Cos used when the unsent parts are rebuilt.
@@ -216,7 +216,7 @@ public class PhotonSynchronizePlayersSimple : Photon.MonoBehaviour
                     syncEndPosition[i] = pos3;
 
                     syncStartQuaternion[i] = part.transform.rotation;
-                    syncEndQuaternion[i] = rot != 0 ? Quaternion.Euler(new Vector3(0, 0, rot)) : part.transform.rotation;
+                    syncEndQuaternion[i] = Quaternion.Euler(new Vector3(0, 0, rot));
                 }
                 i++;
 

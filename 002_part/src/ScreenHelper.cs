@@ -24,11 +24,11 @@ public class ScreenHelper {
     }
     
     /// <summary>
-    /// Scaling by 1 around the centre leaves the GUI matrix unchanged.
+    /// Scaling by the inverse ratio around the same centre undoes ScaleScreen.
     /// </summary>
     public static void RescaleScreen() {
-        scale.x = 1;
-        scale.y = 1;
+        scale.x = 1 / screenRatio;
+        scale.y = 1 / screenRatio;
         
         pivotPoint.x = Screen.width / 2;
         pivotPoint.y = Screen.height / 2;

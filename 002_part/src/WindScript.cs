@@ -44,16 +44,17 @@ public class WindScript : MonoBehaviour {
 
 	}
     void OnTriggerStay2D(Collider2D  c){
-		// Tags hold player ids as numbers, so this filter must run before int.Parse below or the
-		// named tags would throw.
-		if (c.tag == "Obstacle"|| c.tag=="Car" || playerId.ToString () == c.tag) {
+		// Tags hold player ids as numbers; any other tag, such as an untagged prop, is not a player
+		// and is left alone.
+		int hitPlayerId;
+		if (c.tag == "Obstacle"|| c.tag=="Car" || playerId.ToString () == c.tag || !int.TryParse (c.tag, out hitPlayerId)) {
 			return;
 		}
 		//if its not the player emitting the wind and it is the body then apply force.
 
 		GLPlayer emittingPlayer = GameController.Instance.GetPlayerById (playerId);
 
-		GLPlayer hitPlayer = GameController.Instance.GetPlayerById (int.Parse (c.tag));
+		GLPlayer hitPlayer = GameController.Instance.GetPlayerById (hitPlayerId);
 
 		// Only the body collider gets pushed, so other colliders sharing a player's id tag are
 		// left alone.
